@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine.Advertisements;
+using UnityEngine.UI;
 
 public class ShopGoodsCreate : MonoBehaviour {
 	
