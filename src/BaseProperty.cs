@@ -54,7 +54,7 @@ public class BaseProperty
 
     public int GetBasePropertyValue(BasePropertyEnum type)
     {
-        return (int)(levelRate[(int)type] * level * 10) + equipBase[(int)type];
+        return (int)(levelRate[(int)type] * (level + 9) * 2) + equipBase[(int)type];
     }
 
     public float GetSecondPropertyValue(SecondPropertyEnum type)
@@ -65,8 +65,8 @@ public class BaseProperty
             case SecondPropertyEnum.BJ: return value + GetBasePropertyValue(BasePropertyEnum.Wit) * 0.005f;
             case SecondPropertyEnum.HB: return value + GetBasePropertyValue(BasePropertyEnum.Nimbleness) * 0.003f;
             case SecondPropertyEnum.MZ: return value + GetBasePropertyValue(BasePropertyEnum.Nimbleness) * 0.005f;
-            case SecondPropertyEnum.GJL: return value + GetBasePropertyValue(BasePropertyEnum.Might) * 2;
-            case SecondPropertyEnum.FYL: return value + GetBasePropertyValue(BasePropertyEnum.Consituion);
+            case SecondPropertyEnum.GJL: return value + GetBasePropertyValue(BasePropertyEnum.Might) * 3;
+            case SecondPropertyEnum.FYL: return value + GetBasePropertyValue(BasePropertyEnum.Consituion) * 2;
             case SecondPropertyEnum.PTGJSD: return value + GetBasePropertyValue(BasePropertyEnum.Nimbleness) * 0.002f;
             case SecondPropertyEnum.YDSD: return value + GetBasePropertyValue(BasePropertyEnum.Nimbleness) * 0.001f;
             case SecondPropertyEnum.HPHFSD: return value + GetBasePropertyValue(BasePropertyEnum.Consituion) * 3;

@@ -73,7 +73,7 @@ public class BasePropertyTests
         Messenger.Broadcast("OutEquip", Jacket(EquipQualityEnum.PurPle, 5));
         Assert.Equal(con + 5, p.GetBasePropertyValue(BasePropertyEnum.Consituion));
         Assert.Equal(hp + 100, p.MaxHp);
-        Assert.Equal(fyl + 15, p.GetSecondPropertyValue(SecondPropertyEnum.FYL));
+        Assert.Equal(fyl + 10 + 5 * 2, p.GetSecondPropertyValue(SecondPropertyEnum.FYL));
         Assert.Equal(bj + 0.1f, p.GetSecondPropertyValue(SecondPropertyEnum.BJ), 4);
 
         // A blue item in the same slot replaces the purple one and brings no second stats.
