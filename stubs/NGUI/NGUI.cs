@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>One inspector-wired call: a method on a script, or SetActive on an object.</summary>
-[StandIn]
+[System.Serializable]
 public class EventDelegate
 {
     public Object target;
@@ -26,7 +26,6 @@ public class EventDelegate
     }
 }
 
-[StandIn]
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
@@ -39,28 +38,23 @@ public class UIWidget : MonoBehaviour
     public void SetAnchor(GameObject target, int left, int bottom, int right, int top) { anchorTarget = target; }
 }
 
-[StandIn]
 public class UILabel : UIWidget
 {
     public string text = "";
     public Color gradientTop = Color.white, gradientBottom = Color.white;
 }
 
-[StandIn]
 public class UISprite : UIWidget
 {
     public string spriteName = "";
     public float fillAmount = 1;
 }
 
-[StandIn]
 public class UITexture : UIWidget { }
 
-[StandIn]
 public class UIPanel : MonoBehaviour { public float alpha = 1; }
 
 /// <summary>Lays its active children out in rows of maxPerLine, cellWidth by cellHeight apart.</summary>
-[StandIn]
 public class UIGrid : MonoBehaviour
 {
     public int maxPerLine;
@@ -78,7 +72,6 @@ public class UIGrid : MonoBehaviour
     }
 }
 
-[StandIn]
 public class UIButton : MonoBehaviour
 {
     public Color defaultColor = Color.white;
@@ -90,45 +83,57 @@ public class UIButton : MonoBehaviour
     }
 }
 
-[StandIn]
 public class UIInput : MonoBehaviour { public string value = ""; }
 
-[StandIn]
+/// <summary>A tab: turning on turns off the other toggles of its group; each shows or hides the
+/// objects it activates (NGUI's UIToggledObjects).</summary>
 public class UIToggle : MonoBehaviour
 {
+    static readonly List<UIToggle> all = new List<UIToggle>();
     public bool startsActive;
-    public bool value;
+    public int group;
+    public List<GameObject> activate = new List<GameObject>();
+    bool on;
+    public bool value
+    {
+        get { return on; }
+        set
+        {
+            on = value;
+            if (value)
+                foreach (UIToggle t in all.Where(t => t != this && t.group == group && group != 0 && t.on).ToList()) t.value = false;
+            foreach (GameObject go in activate) go.SetActive(value);
+        }
+    }
+    void Awake() { all.Add(this); }
+    void OnDestroy() { all.Remove(this); }
+    void Start() { value = startsActive; }
     void OnClick() { if (enabled) value = true; }
 }
 
-[StandIn]
 public class UIProgressBar : MonoBehaviour
 {
     public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-    float current = 1;
+    [SerializeField] float current = 1;
     public UIWidget foregroundWidget;
     public FillDirection fillDirection;
     public float value { get { return current; } set { current = Mathf.InverseLerp(0, 1, value); } }
 }
 
-[StandIn]
 public class UIScrollBar : UIProgressBar { }
 
-[StandIn]
 public class UITextList : MonoBehaviour
 {
     public List<string> lines = new List<string>();
     public void Add(string text) { lines.Add(text); }
 }
 
-[StandIn]
 public class UIPlayTween : MonoBehaviour
 {
     public bool playedForward;
     public void Play(bool forward) { playedForward = forward; }
 }
 
-[StandIn]
 public class TweenAlpha : MonoBehaviour { public float from = 1, to = 1; }
 
 public class UICamera : MonoBehaviour

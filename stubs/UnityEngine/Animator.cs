@@ -14,9 +14,11 @@ namespace UnityEngine
             public float Length = 1;
             /// <summary>A state that loops while its bool stays true (Run); others play once.</summary>
             public bool Loop;
-            public State(string name, string condition, float length, string next = null, bool loop = false)
+            /// <summary>False for a state reached only as another's next (a combo's second hit).</summary>
+            public bool Entry;
+            public State(string name, string condition, float length, string next = null, bool loop = false, bool entry = true)
             {
-                Name = name; Bool = condition; Length = length; Next = next; Loop = loop;
+                Name = name; Bool = condition; Length = length; Next = next; Loop = loop; Entry = entry;
             }
         }
         public string DefaultState = "Idle";
@@ -93,7 +95,7 @@ namespace UnityEngine
             for (int i = 0; i < ctrl.States.Count; i++)
             {
                 RuntimeAnimatorController.State s = ctrl.States[i];
-                if (s.Name == current || s.Bool == null || !GetBool(s.Bool)) continue;
+                if (s.Name == current || !s.Entry || s.Bool == null || !GetBool(s.Bool)) continue;
                 if (idle || i < rank) { Enter(s.Name); return; }
             }
             if (cur.Loop && cur.Bool != null && !GetBool(cur.Bool)) { Enter(ctrl.DefaultState); return; }

@@ -158,30 +158,14 @@ namespace UnityEngine
         }
 
         /// <summary>Copies what Unity serializes: public and [SerializeField] fields. References into
-        /// the copied tree point at the copies; arrays and lists are copied.</summary>
+        /// the copied tree point at the copies; arrays, lists and [Serializable] classes are copied.</summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             if (from is Behaviour fb) ((Behaviour)to).enabled = fb.enabled;
-            for (Type t = from.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+            for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly || f.IsLiteral || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
-                    f.SetValue(to, CopyValue(f.GetValue(from), map));
-                }
-            CopyStandIn(from, to, map);
-        }
-
-        /// <summary>Stand-in components (NGUI, renderers) copy their own public fields the same way.</summary>
-        static void CopyStandIn(Component from, Component to, Dictionary<Object, Object> map)
-        {
-            for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
-            {
-                if (t.Assembly != typeof(Engine).Assembly && t.GetCustomAttribute<StandInAttribute>() == null) continue;
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && f.DeclaringType != typeof(Transform) && f.DeclaringType != typeof(GameObject)
-                        && f.DeclaringType != typeof(Object) && f.DeclaringType != typeof(Component) && f.DeclaringType != typeof(Behaviour))
+                    if (!f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null))
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
-            }
         }
 
         static object CopyValue(object v, Dictionary<Object, Object> map)
@@ -199,9 +183,9 @@ namespace UnityEngine
                 foreach (object e in list) copy.Add(CopyValue(e, map));
                 return copy;
             }
-            if (v != null && v.GetType().GetCustomAttribute<StandInAttribute>() != null)
+            if (v != null && v.GetType().IsClass && v.GetType().IsSerializable && v.GetType().Assembly != typeof(object).Assembly)
             {
-                object copy = Activator.CreateInstance(v.GetType(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[v.GetType().GetConstructors()[0].GetParameters().Length], null);
+                object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     f.SetValue(copy, CopyValue(f.GetValue(v), map));
                 return copy;
@@ -368,8 +352,4 @@ namespace UnityEngine
             Input.Release();
         }
     }
-
-    /// <summary>Marks a stand-in component type outside this assembly (NGUI) whose fields a copy keeps.</summary>
-    [AttributeUsage(AttributeTargets.Class)]
-    public class StandInAttribute : Attribute { }
 }
