@@ -1,0 +1,126 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Fresh;
+
+public class TownTests
+{
+    static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
+
+    [Fact]
+    public void StartFadesThroughLoadingToCharacterSelectAndMakesTheSaveOnce()
+    {
+        Game();
+        Do("wait 1");
+        Assert.Equal("Logo", Application.loadedLevelName);
+        Do("wait 2");
+        Assert.Equal("CharacterSelect", Application.loadedLevelName);
+        Assert.Equal(2000, Init<CharacterProperty>().Gold);
+        Assert.Equal("Skill2", PlayerPrefs.GetString("Skill2IsShortcuts"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Guide1"));
+        Assert.Equal("Yes", PlayerPrefs.GetString("OneOperation"));
+
+        Messenger.Broadcast("ReduceGold", 500);
+        Restart();
+        Do("wait 3");
+        Assert.Equal(1500, Init<CharacterProperty>().Gold);
+        Assert.Single(Engine.Roots, g => g.name == "_InitCharacter");
+    }
+
+    [Fact]
+    public void CharacterSelectSetsTheHeroTurnsThePreviewRenamesAndEntersTown()
+    {
+        Game();
+        Do("wait 3", "click Man");
+        Assert.Equal(AtCharacterTypeEnum.SJS_Man, Init<CharacterProperty>().CharacterType);
+        Assert.NotNull(GameObject.Find("SJS_Man0(Clone)"));
+        Do("click Woman");
+        Assert.Equal(1, PlayerPrefs.GetInt("CharacterType"));
+        Assert.NotNull(GameObject.Find("SJS_Woman0(Clone)"));
+
+        float before = GameObject.Find("Turntable").transform.eulerAngles.y;
+        Do("touch 700 300", "touch 600 300", "wait 0.1", "untouch");
+        Assert.NotEqual(before, GameObject.Find("Turntable").transform.eulerAngles.y);
+
+        Do("type Name Alice", "click Rename", "click EnterTown", "wait 0.5");
+        Assert.Equal("Alice", PlayerPrefs.GetString("NamePlayer"));
+        Assert.Equal("GamePrepare", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("CharacterPrefabModel"));
+    }
+
+    [Fact]
+    public void BoughtGearWornGearGoldAndPotionsComeBackAfterARestart()
+    {
+        Game();
+        ToTown();
+        Messenger.Broadcast("AddExp", 1000);
+        Do("click ShopTab", "wait 0.1", "click ShopWeaponGrid/Shop_x(Clone)", "click BuyYes", "click BuyMP");
+        Do("click ProfileTab", "wait 0.1", "click WeaponGrid/Goods_X(Clone)", "click EquipButton");
+        int gold = Init<CharacterProperty>().Gold;
+
+        Restart();
+        Do("wait 3");
+        Assert.Equal(gold, Init<CharacterProperty>().Gold);
+        Assert.Equal(5, Init<CharacterProperty>().C_property.Level);
+        Assert.Equal(1, Init<CharacterKnapsack>().GetPropValue(PropEnum.MPPotion));
+        // The level-5 gift weapon comes with the saved one.
+        Equip weapon = Init<CharacterKnapsack>().GetEquipList(EquipTypeEnum.Weapon).Single(e => e.IsFitOut);
+        Assert.Equal(weapon.EquipLevel, Init<CharacterProperty>().GetEquip(EquipTypeEnum.Weapon).EquipLevel);
+    }
+
+    [Fact]
+    public void ProfileShowsLevelTypeAndStats()
+    {
+        Game();
+        ToTown();
+        Do("click ProfileTab");
+        Assert.Equal("Lv.1", Text("TypeAndLevel"));
+        Assert.Equal("420/420", Text("ProfilePanel/HP"));
+        Assert.Equal("0/100", Text("ProfilePanel/EXP"));
+        Assert.Equal("45", Text("Stats/GJL"));
+        Assert.Equal("4.50%", Text("Stats/BJ"));
+        Assert.Equal("48 / Min", Text("Stats/HPHFSD"));
+    }
+
+    [Fact]
+    public void BagListsItemsBySlotAndPotionCounts()
+    {
+        Game();
+        Do("wait 3");
+        Equip shoes = new Equip();
+        shoes.InitEquip(EquipTypeEnum.Shoes, 10, EquipQualityEnum.Blue);
+        Init<CharacterKnapsack>().AddEquip(shoes);
+        Init<CharacterKnapsack>().SetProp(PropEnum.HPPotion, 3);
+        ToTown(false);
+        Do("click ProfileTab", "click ShopTab", "click SkillTab", "click MapTab", "wait 4", "click ProfileTab");
+        string bag = Do("show Bag");
+        Assert.Contains("  ShoesGrid\n    Goods_X(Clone) item: RangerShoes Lv10 Blue", bag);
+        Assert.Equal("3", Text("HPPotion/Count"));
+        Assert.Throws<System.ArgumentException>(() => Player.Find("MPPotion"));
+    }
+
+    [Fact]
+    public void EquippingChangesStatsAndWeaponModelAndRemovingUndoesIt()
+    {
+        Game();
+        ToTown();
+        Do("click ShopTab", "wait 0.1", "click ShopWeaponGrid/Shop_x(Clone)", "click BuyYes", "click ProfileTab", "wait 0.1");
+        Do("click WeaponGrid/Goods_X(Clone)", "click EquipButton");
+        Assert.Contains("Character level is insufficient", Text("WarningWindow/Content"));
+
+        Messenger.Broadcast("AddExp", 1000);
+        BaseProperty hero = Init<CharacterProperty>().C_property;
+        float bare = hero.GetSecondPropertyValue(SecondPropertyEnum.GJL);
+        Do("click WeaponGrid/Goods_X(Clone)", "click EquipButton");
+        Equip worn = Init<CharacterProperty>().GetEquip(EquipTypeEnum.Weapon);
+        Assert.True(worn.IsFitOut);
+        Assert.Equal(bare + worn.EquipFixedPropertyValue[1] + 3 * (int)worn.EquipFixedPropertyValue[0], hero.GetSecondPropertyValue(SecondPropertyEnum.GJL), 3);
+        Assert.Equal(((int)hero.GetSecondPropertyValue(SecondPropertyEnum.GJL)).ToString(), Text("Stats/GJL"));
+        Assert.Equal("Weapon1(Clone)", GameObject.Find("CharacterPrefabModel").GetComponent<CharacterAutoReClothes>().WeaponModel.name);
+        Assert.NotNull(Player.Find("WeaponSlot/Goods_X(Clone)"));
+
+        Do("click WeaponSlot/Goods_X(Clone)", "click EquipButton");
+        Assert.Equal(((int)bare).ToString(), Text("Stats/GJL"));
+        Assert.Throws<System.ArgumentException>(() => Player.Find("WeaponSlot/Goods_X(Clone)"));
+    }
+}
