@@ -72,11 +72,13 @@ static class Build
         return bar;
     }
 
+    /// <summary>A tab: the toggle takes the tap before the button's calls run.</summary>
     public static UIToggle Tab(string name, GameObject parent, int group, params GameObject[] panels)
     {
-        UIToggle t = Add<UIToggle>(Button(name, parent).gameObject);
+        UIToggle t = Add<UIToggle>(Sprite(name, parent).gameObject);
         t.group = group;
         t.activate.AddRange(panels);
+        Add<UIButton>(t.gameObject);
         return t;
     }
 

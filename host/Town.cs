@@ -255,7 +255,8 @@ static class Town
 
         GuideControllLv5 lv5 = Add<GuideControllLv5>("GuideLv5", ui, false);
         lv5.m_listButton = first.m_listButton;
-        lv5.m_listtogle = tabs;
+        // The profile tab stays usable: the first step opens it to reach the gift weapon.
+        lv5.m_listtogle = tabs.Skip(1).ToArray();
         lv5.m_listSpriter = first.m_listSpriter;
         lv5.m_colorhide = first.m_colorhide;
         lv5.Colorshow = Color.white;

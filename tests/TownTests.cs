@@ -124,3 +124,128 @@ public class TownTests
         Assert.Throws<System.ArgumentException>(() => Player.Find("WeaponSlot/Goods_X(Clone)"));
     }
 }
+
+public class TownShopTests
+{
+    static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
+
+    [Fact]
+    public void SellingAnItemPaysItsPriceAndDropsItAndItsSaveKey()
+    {
+        Game();
+        ToTown();
+        Do("click ShopTab", "wait 0.1", "click ShopJacketGrid/Shop_x(Clone)", "click BuyYes", "click ProfileTab", "wait 0.1");
+        Assert.Equal(1, PlayerPrefs.GetInt("JacketSize"));
+        int gold = Init<CharacterProperty>().Gold;
+        Equip item = Player.Find("JacketGrid/Goods_X(Clone)").GetComponent<Equip>();
+        int price = item.SellPrice;
+        Do("click JacketGrid/Goods_X(Clone)", "click Sell");
+        Assert.Equal(gold + price, Init<CharacterProperty>().Gold);
+        Assert.Empty(Init<CharacterKnapsack>().GetEquipList(EquipTypeEnum.Jacket));
+        Assert.False(PlayerPrefs.HasKey("Jacket" + item.EquipID));
+        Assert.Equal(0, PlayerPrefs.GetInt("JacketSize"));
+    }
+
+    [Fact]
+    public void ShopStocksByLevelSellsAndRefusesWithoutGoldOrRoom()
+    {
+        Game();
+        ToTown();
+        Do("click ShopTab", "wait 0.1");
+        Equip first = Player.Find("ShopWeaponGrid/Shop_x(Clone)").GetComponent<Equip>();
+        Assert.Equal(5, first.EquipLevel);
+        int stock = Player.Find("ShopWeaponGrid").transform.childCount;
+        Do("click ShopWeaponGrid/Shop_x(Clone)", "click BuyYes");
+        Assert.Equal(2000 - first.BuyPrice, Init<CharacterProperty>().Gold);
+        Assert.Equal("Gold：" + (2000 - first.BuyPrice), Text("TopBar/Gold"));
+        Assert.Equal(stock, Player.Find("ShopWeaponGrid").transform.childCount);
+        Assert.Single(Init<CharacterKnapsack>().GetEquipList(EquipTypeEnum.Weapon));
+
+        Messenger.Broadcast("AddGold", 100000);
+        Init<CharacterKnapsack>().KnapsackAtSize[(int)EquipTypeEnum.Weapon] = 42;
+        Do("click ShopWeaponGrid/Shop_x(Clone)", "click BuyYes");
+        Assert.Equal("Backpack full, cleanup after purchase！", Text("WarningWindow/Content"));
+
+        Messenger.Broadcast("ReduceGold", 1000000);
+        Do("click ShopJacketGrid/Shop_x(Clone)", "click BuyYes");
+        Assert.Equal("Not enough gold！", Text("WarningWindow/Content"));
+        Assert.Empty(Init<CharacterKnapsack>().GetEquipList(EquipTypeEnum.Jacket));
+    }
+
+    [Fact]
+    public void PotionsCostByLevelStopAtTenAndNeedGold()
+    {
+        Game();
+        ToTown();
+        Messenger.Broadcast("AddGold", 100000);
+        Do("click ShopTab", "wait 0.1");
+        Assert.Equal("Gold：250", Text("Potions/Price"));
+        for (int i = 0; i < 11; i++) Do("click BuyHP");
+        Assert.Equal(10, Init<CharacterKnapsack>().GetPropValue(PropEnum.HPPotion));
+        Assert.Equal(102000 - 2500, Init<CharacterProperty>().Gold);
+        Assert.Equal("The number of HP vials reaches its maximum!", Text("WarningWindow/Content"));
+
+        Messenger.Broadcast("ReduceGold", 1000000);
+        Do("click BuyMP");
+        Assert.Equal("Not enough gold！", Text("WarningWindow/Content"));
+        Assert.Equal(0, Init<CharacterKnapsack>().GetPropValue(PropEnum.MPPotion));
+    }
+
+    [Fact]
+    public void SkillsShowLocksAreLearnedWithGoldAndGoOnShortcuts()
+    {
+        Game();
+        ToTown();
+        Do("click SkillTab", "wait 0.1");
+        Assert.NotNull(Player.Find("Skill3Lock"));
+        Do("click Skill3Lock");
+        Assert.StartsWith("Unlock Level 5：", Text("SkillText"));
+
+        Messenger.Broadcast("AddExp", 1000);
+        Do("click MapTab", "click SkillTab", "wait 0.1");
+        Messenger.Broadcast("ReduceGold", 1000);
+        Do("click Skill4", "click Learn");
+        Assert.Equal("Not enough gold You can not learn skill !", Text("WarningWindow/Content"));
+        Do("click Skill3", "click Learn");
+        Assert.Equal("Yes", PlayerPrefs.GetString("Skill3"));
+        Assert.Equal(0, Init<CharacterProperty>().Gold);
+
+        Do("click Skill3", "click SetShortcut", "click Shortcut1");
+        Assert.Equal("Skill3", PlayerPrefs.GetString("Skill1IsShortcuts"));
+        Assert.Equal("SkillIcon3", Player.Find("Shortcut1").GetComponent<UISprite>().spriteName);
+        // The same skill on another slot moves it there.
+        Do("click Skill3", "click SetShortcut", "click Shortcut2");
+        Assert.Equal("", PlayerPrefs.GetString("Skill1IsShortcuts"));
+        Assert.Equal("Skill3", PlayerPrefs.GetString("Skill2IsShortcuts"));
+    }
+
+    [Fact]
+    public void FirstRunGuideLeadsThroughTheTabsAndTheLevelFiveGuideThroughTheGiftWeapon()
+    {
+        Game();
+        Do("wait 3", "click EnterTown", "wait 0.5");
+        Assert.Equal("Your profile: level, stats, gear and bag.", Text("GuideDialog/Text"));
+        Assert.False(Player.Find("ShopTab").GetComponent<UIButton>().enabled);
+        Do("click ProfileTab");
+        Assert.Equal("The shop sells gear and potions.", Text("GuideDialog/Text"));
+        Do("click ShopTab", "click SkillTab", "click MapTab");
+        Assert.Equal(1, PlayerPrefs.GetInt("Guide1"));
+        Do("wait 4");
+        Assert.Throws<System.ArgumentException>(() => Player.Find("GuideDialog"));
+        Assert.True(Player.Find("ShopTab").GetComponent<UIButton>().enabled);
+
+        Messenger.Broadcast("AddExp", 1000);
+        Restart();
+        Do("wait 3", "click EnterTown", "wait 0.5");
+        Assert.Equal("Level 5! A new weapon waits in your bag.", Text("GuideDialog/Text"));
+        Do("click ProfileTab", "wait 0.1");
+        Assert.Equal("Tap the level 5 weapon.", Text("GuideDialog/Text"));
+        Do("click WeaponGrid/Goods_X(Clone)");
+        Assert.Equal("Equip it.", Text("GuideDialog/Text"));
+        Do("click EquipButton");
+        Assert.True(Init<CharacterProperty>().GetEquip(EquipTypeEnum.Weapon).EquipLevel == 5);
+        Do("click ArenaTab");
+        Assert.Equal(1, PlayerPrefs.GetInt("GuideLv5"));
+        Assert.NotNull(Player.Find("ArenaPanel"));
+    }
+}
