@@ -92,11 +92,22 @@ static class Build
         main.tag = "MainCamera";
         Add<Camera>(main);
         Add<AudioSource>(main);
+        // NGUI's root: one unit a pixel under a camera that sees the screen height as 2 units.
         GameObject root = Obj("UI Root");
-        GameObject cam = Obj("Camera", root);
+        root.transform.localScale = Vector3.one * (2f / Screen.height);
+        GameObject cam = Obj("Camera");
         Add<Camera>(cam);
         Add<UICamera>(cam);
         return root;
+    }
+
+    /// <summary>A held button: pressing and releasing run the given calls.</summary>
+    public static UIEventTrigger Hold(string name, GameObject parent, EventDelegate press, EventDelegate release)
+    {
+        UIEventTrigger t = Add<UIEventTrigger>(Sprite(name, parent).gameObject);
+        t.onPress.Add(press);
+        t.onRelease.Add(release);
+        return t;
     }
 
     public static GameObject Prefab(string path, GameObject go)

@@ -112,6 +112,8 @@ public static class Player
         foreach (Transform child in t) Show(child, depth + 1, sb);
     }
 
+    static string At(Component c) { return " at " + c.transform.position; }
+
     static string Describe(Component c)
     {
         switch (c)
@@ -125,6 +127,8 @@ public static class Player
             case Equip e when e.EquipName != null: return " item: " + e.m_nameshowItem + " Lv" + e.EquipLevel + " " + e.EquipQuality + (e.IsFitOut ? " (worn)" : "");
             case UnityEngine.UI.Text x: return " \"" + x.text + "\"";
             case UnityEngine.UI.Dropdown d: return " option=" + d.value;
+            case EnemyProperty p: return " Lv" + p.Level + " HP " + p.MaxHp + At(c);
+            case CharacterAutoReClothes _: case DropGoods _: case CameraControl _: return At(c);
             default: return "";
         }
     }

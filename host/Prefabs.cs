@@ -23,8 +23,8 @@ static class Prefabs
 
         foreach (AtCharacterTypeEnum type in Enum.GetValues(typeof(AtCharacterTypeEnum)))
             for (int i = 0; i < 2; i++) Prefab("CharacterModel/" + type + "/" + type + i, Hero());
-        for (int i = 0; i <= 16; i++) Prefab("CharacterModel/Weapon/Common/Weapon" + i, Obj("Weapon"));
-        for (int i = 1; i <= 8; i++) Prefab("CharacterModel/Weapon/Orange/Weapon" + i, Obj("Weapon"));
+        for (int i = 0; i <= 16; i++) Prefab("CharacterModel/Weapon/Common/Weapon" + i, Weapon());
+        for (int i = 1; i <= 8; i++) Prefab("CharacterModel/Weapon/Orange/Weapon" + i, Weapon());
 
         KnapsackItem = Engine.MakeAsset(Obj("Goods_X"));
         Add<Equip>(KnapsackItem);
@@ -41,6 +41,14 @@ static class Prefabs
         shop.Gold = Label("Gold", ShopItem);
         shop.Name = Label("Name", ShopItem);
         Add<UIButton>(ShopItem).onClick.Add(Call(shop, "BuyEquipGoods"));
+    }
+
+    /// <summary>A weapon model whose glow shows while the hero fights.</summary>
+    static GameObject Weapon()
+    {
+        GameObject weapon = Obj("Weapon");
+        Add<CheckEffectWeapon>(weapon).m_effect = Obj("Glow", weapon);
+        return weapon;
     }
 
     /// <summary>A hero model: the damage animator on a child, the body animator on a grandchild

@@ -21,6 +21,7 @@ public static class Program
         Prefabs.Register();
         StartScenes.Register();
         Town.Register();
+        Stage.Register();
         Engine.LoadNow(StartScenes.First);
     }
 }

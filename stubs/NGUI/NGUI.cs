@@ -85,6 +85,17 @@ public class UIButton : MonoBehaviour
 
 public class UIInput : MonoBehaviour { public string value = ""; }
 
+/// <summary>Runs its lists when the object is pressed and released (a held button).</summary>
+public class UIEventTrigger : MonoBehaviour
+{
+    public List<EventDelegate> onPress = new List<EventDelegate>();
+    public List<EventDelegate> onRelease = new List<EventDelegate>();
+    void OnPress(bool pressed)
+    {
+        foreach (EventDelegate d in (pressed ? onPress : onRelease).ToList()) d.Execute();
+    }
+}
+
 /// <summary>A tab: turning on turns off the other toggles of its group; each shows or hides the
 /// objects it activates (NGUI's UIToggledObjects).</summary>
 public class UIToggle : MonoBehaviour

@@ -296,11 +296,11 @@ namespace UnityEngine
                     if (Call(b, "Start", null) is IEnumerator routine) StartCoroutine((MonoBehaviour)b, routine);
                 }
             foreach (Behaviour b in live)
-                if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed)
-                {
-                    if (b is Animator anim) anim.Tick(Time.deltaTime);
-                    else Call(b, "Update", null);
-                }
+                if (b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed && !(b is Animator))
+                    Call(b, "Update", null);
+            // Animators step after the scripts' Update, as Unity evaluates them.
+            foreach (Animator anim in live.OfType<Animator>())
+                if (anim.enabled && anim.gameObject.activeInHierarchy && !anim.destroyed) anim.Tick(Time.deltaTime);
             RunCoroutines(false);
             RunCoroutines(true);
             foreach (KeyValuePair<float, Object> d in doomed.Where(d => d.Key <= Time.time + 1e-6f).ToList())
