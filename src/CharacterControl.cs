@@ -344,6 +344,7 @@ public class CharacterControl : MonoBehaviour
         myCharacterAnim.SetBool("Run", Run);
         myCharacterAnim.SetBool("Damage", Damage);
         myCharacterAnim.SetBool("Death", Death);
+        Idle = myCharacterAnim.GetCurrentAnimatorStateInfo(0).IsName("Idle");
             // While damaged, the attack and skill parameters keep their previous values. Either
             // way, the requests are one-frame pulses and are cleared after each push to the
             // Animator.

@@ -61,7 +61,7 @@ public class CharacterPanelUI : MonoBehaviour
 	public  void UpdatePropertyUI()
 	{
 		string characterType = string.Empty;
-		// A character type outside these four leaves the label text empty and the logo unchanged.
+		// A character type outside these four leaves the type in the label empty and the logo unchanged.
 		switch (myProperty.CharacterType) 
 		{
 		case AtCharacterTypeEnum.MJK_Man: 
@@ -82,7 +82,7 @@ public class CharacterPanelUI : MonoBehaviour
 			CharacterLogo.spriteName = "CharacterLogo2";
 			break;
 		}
-		CharacterTypeAndLevelLabel.text = "Lv."+myProperty.C_property.Level;
+		CharacterTypeAndLevelLabel.text = characterType + " Lv."+myProperty.C_property.Level;
 		// Shows max over max rather than current values.
 		HPLabel.text = myProperty.C_property.MaxHp + "/" +myProperty.C_property.MaxHp;
 		MPLabel.text = myProperty.C_property.MaxMp + "/" +myProperty.C_property.MaxMp;

@@ -30,6 +30,8 @@ public class HPTextControl : MonoBehaviour
                 a.transform.parent = CreatePosi;
                 a.name = "Bar";
                 a.transform.localPosition = Vector3.zero;
+                barScript.InitBarName(transform.parent.name, transform.parent.GetComponent<EnemyProperty>().Level);
+                barScript.LaName.color = nameColor;
             }
         }
 

@@ -85,7 +85,7 @@ public class ShowWing : MonoBehaviour {
         else if (wingId == 6)
         {
             ShowWingIndex(3);
-            PlayerPrefs.SetInt("IDWings", 3);
+            PlayerPrefs.SetInt("IDWings", 4);
         }
 
 

@@ -59,6 +59,10 @@ public class StageTests
         Do("wait 4");
         Assert.Equal(3, HeroX(), 3);
         Assert.Equal(3 + 1, Enemies().Length);
+        Assert.Equal("1.Small dragon", Enemies()[0].GetComponentInChildren<HPBarUI>().LaName.text);
+        Assert.Equal(Color.white, Enemies()[0].GetComponentInChildren<HPBarUI>().LaName.color);
+        Assert.Equal("1.Small ghost", Enemies()[3].GetComponentInChildren<HPBarUI>().LaName.text);
+        Assert.Equal(Color.green, Enemies()[3].GetComponentInChildren<HPBarUI>().LaName.color);
         Do("untouch", "touch 40 170", "wait 0.5", "untouch");
         Assert.Equal(270, GameObject.Find("CharacterPrefabModel").transform.eulerAngles.y, 1);
 
@@ -73,6 +77,12 @@ public class StageTests
     public void AttacksAndSkillsHitWithNumbersCostMpAndCoolDown()
     {
         ToStage();
+        // The weapon glows while the hero fights and not while it stands still.
+        CheckEffectWeapon glow = GameObject.Find("CharacterPrefabModel").GetComponentInChildren<CheckEffectWeapon>();
+        Assert.False(glow.m_effect.activeSelf);
+        Do("press Attack", "wait 0.2");
+        Assert.True(glow.m_effect.activeSelf);
+        Do("release Attack", "wait 1");
         Do("touch 340 160", "wait 4", "untouch");
         int hp = Enemies().Sum(e => e.MaxHp);
         // A skill slows time down while it plays.
@@ -84,7 +94,8 @@ public class StageTests
         int mp = Init<CharacterProperty>().C_property.CurMp;
         Do("click Skill1", "wait 0.7");
         Assert.True(Init<CharacterProperty>().C_property.CurMp >= mp);
-        Do("press Attack", "wait 2", "release Attack", "wait 0.5");
+        // Auto fight walks up to the nearest enemy and holds the attack.
+        Do("click Auto", "wait 3", "click Auto", "wait 0.5");
         Assert.True(Enemies().Length < 4 || Enemies().Any(e => e.GetComponentInChildren<HPBarUI>().bar.value < 1));
         Assert.Contains(Popups(), t => System.Text.RegularExpressions.Regex.IsMatch(t, "^(Critical|Hit)?-[0-9]+$"));
     }

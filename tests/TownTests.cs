@@ -74,7 +74,7 @@ public class TownTests
         Game();
         ToTown();
         Do("click ProfileTab");
-        Assert.Equal("Lv.1", Text("TypeAndLevel"));
+        Assert.Equal("Assassin Lv.1", Text("TypeAndLevel"));
         Assert.Equal("420/420", Text("ProfilePanel/HP"));
         Assert.Equal("0/100", Text("ProfilePanel/EXP"));
         Assert.Equal("45", Text("Stats/GJL"));
@@ -247,5 +247,39 @@ public class TownShopTests
         Do("click ArenaTab");
         Assert.Equal(1, PlayerPrefs.GetInt("GuideLv5"));
         Assert.NotNull(Player.Find("ArenaPanel"));
+    }
+}
+
+public class WingTests
+{
+    [Fact]
+    public void WingPreviewShowsEachWingAndSixOrangeItemsWearTheFourthWing()
+    {
+        Game();
+        Do("wait 3", "click Man", "wait 0.2", "select WingDropdown 2");
+        Assert.Equal("You need to equip 3 special orange items", Player.Find("WingText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.NotNull(Player.Find("SJS_Man0(Clone)/Wing2"));
+        Do("select WingDropdown 0");
+        Assert.Throws<System.ArgumentException>(() => Player.Find("WingDialog"));
+
+        Messenger.Broadcast("AddExp", 100000);
+        foreach (EquipTypeEnum type in System.Enum.GetValues(typeof(EquipTypeEnum)))
+        {
+            Equip e = new Equip();
+            e.InitEquip(type, 10, EquipQualityEnum.Orange);
+            Init<CharacterKnapsack>().AddEquip(e);
+        }
+        ToTown();
+        Do("click ProfileTab", "wait 0.1");
+        string[] grids = { "WeaponGrid", "JacketGrid", "PantsGrid", "ShoesGrid", "WristbandGrid", "NecklaceGrid" };
+        for (int i = 0; i < grids.Length; i++)
+        {
+            Do("click " + grids[i] + "/Goods_X(Clone)", "click EquipButton");
+            Assert.Equal(i + 1, PlayerPrefs.GetInt("CountWeaponOrange"));
+            if (i == 2) Assert.Equal(2, PlayerPrefs.GetInt("IDWings"));
+        }
+        Assert.Equal(4, PlayerPrefs.GetInt("IDWings"));
+        Assert.NotNull(Player.Find("CharacterPrefabModel/Wing4"));
+        Assert.Equal("Orange/Weapon1", "Orange/" + GameObject.Find("CharacterPrefabModel").GetComponent<CharacterAutoReClothes>().WeaponModel.name.Replace("(Clone)", ""));
     }
 }
