@@ -17,8 +17,8 @@ static class Build
 
     public static GameObject Obj(string name, GameObject parent, bool active = true) { return Obj(name, parent.transform, active); }
 
-    /// <summary>Adds a component as the inspector does: public and [SerializeField] arrays, lists
-    /// and strings are empty rather than null.</summary>
+    /// <summary>Adds a component as the inspector does: public and [SerializeField] arrays, lists,
+    /// strings and [Serializable] classes are empty rather than null.</summary>
     public static T Add<T>(GameObject go) where T : Component
     {
         T c = go.AddComponent<T>();
@@ -28,6 +28,7 @@ static class Build
             if (f.FieldType == typeof(string)) f.SetValue(c, "");
             else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
             else if (typeof(IList).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+            else if (f.FieldType.IsSerializable && f.FieldType.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
         }
         return c;
     }

@@ -127,6 +127,7 @@ public static class Player
             case Equip e when e.EquipName != null: return " item: " + e.m_nameshowItem + " Lv" + e.EquipLevel + " " + e.EquipQuality + (e.IsFitOut ? " (worn)" : "");
             case UnityEngine.UI.Text x: return " \"" + x.text + "\"";
             case UnityEngine.UI.Dropdown d: return " option=" + d.value;
+            case Animator a when a.runtimeAnimatorController != null: return " (" + a.StateName + ")";
             case EnemyProperty p: return " Lv" + p.Level + " HP " + p.MaxHp + At(c);
             case CharacterAutoReClothes _: case DropGoods _: case CameraControl _: return At(c);
             default: return "";

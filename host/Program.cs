@@ -22,6 +22,7 @@ public static class Program
         StartScenes.Register();
         Town.Register();
         Stage.Register();
+        Arena.Register();
         Engine.LoadNow(StartScenes.First);
     }
 }

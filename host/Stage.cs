@@ -6,7 +6,8 @@ using State = UnityEngine.RuntimeAnimatorController.State;
 /// <summary>The stage scene the map's fight button loads, and the prefabs it spawns.</summary>
 static class Stage
 {
-    static GameObject damageEffect, hdText;
+    static GameObject damageEffect;
+    public static GameObject hdText;
     static GameObject[] drops;
 
     public static void Register()
@@ -116,6 +117,44 @@ static class Stage
         Add<SM_UVScroller>(Add<Renderer>(Obj("Clouds", background)).gameObject);
         Add<LoadWeaponInLevel>(background);
 
+        CharacterControl c = Hero(ui, mainCamera.GetComponent<Camera>(), effectCamera.GetComponent<Camera>(), background);
+        c.CharacterCreatePosi.position = new Vector3(0, -0.5f, 0);
+        c.MoveLeftUP.position = new Vector3(-0.5f, 0, 0);
+        c.MoveRightDown = new Vector3(3, -1, 0);
+        GameObject buttons = GameObject.Find("Buttons");
+        GameObject level = Obj("LevelControl");
+        EnemyCreateControl spawner = Add<EnemyCreateControl>(level);
+        spawner.BackTexture = Add<UITexture>("Back", Obj("BackAnchor", ui));
+        PassLevelControlUI pass = Add<PassLevelControlUI>(level);
+        pass.m_panelPause = Obj("PausePanel", ui, false);
+        Button("Pause", buttons, Call(pass, "Pause"));
+        Button("Resume", pass.m_panelPause, Call(pass, "Resume"));
+        Button("MainMenu", pass.m_panelPause, Call(pass, "MainMenu"));
+        Button("Rate", pass.m_panelPause, Call(pass, "RateGame"));
+        c.DeathReturnTown = Obj("DeathPanel", ui, false);
+        Button("BackToTown", c.DeathReturnTown, Call(pass, "MainMenu"));
+        Rewards(pass, ui);
+
+        GameObject boss = Obj("BossHPUI", ui);
+        BossHPBarControl bar = Add<BossHPBarControl>(boss);
+        bar.ShowGa = Obj("Show", boss, false);
+        bar.BarColorList = new[] { Color.red, new Color(1, 0.5f, 0), Color.green };
+        bar.HPBar = Bar("HPBar", bar.ShowGa);
+        bar.HPBarBack = Bar("HPBarBack", bar.ShowGa);
+        bar.HPBarBackShade = Bar("HPBarBackShade", bar.ShowGa);
+        bar.HPBackSprite = Sprite("Back", bar.ShowGa);
+        bar.HPBackSpriteShade = Sprite("BackShade", bar.ShowGa);
+        bar.HPLabel = Label("Bars", bar.ShowGa);
+        bar.BossName = Label("Name", bar.ShowGa);
+
+        InfoControl info = Add<InfoControl>("Info", ui);
+        info.textL = Add<UITextList>(info.gameObject);
+    }
+
+    /// <summary>The hero's objects, shared with the arena: CharacterControl with its scripts, HUD,
+    /// joystick and buttons.</summary>
+    public static CharacterControl Hero(GameObject ui, Camera main, Camera effect, GameObject background)
+    {
         GameObject hero = Obj("CharacterControl");
         Add<AudioSource>(hero);
         CharacterControl c = Add<CharacterControl>(hero);
@@ -123,10 +162,7 @@ static class Stage
         CharacterParticlePlay p = Add<CharacterParticlePlay>(hero);
         CharacterHDTextControl hud = Add<CharacterHDTextControl>(hero);
         c.CharacterCreatePosi = Obj("CharacterCreatePosi").transform;
-        c.CharacterCreatePosi.position = new Vector3(0, -0.5f, 0);
         c.MoveLeftUP = Obj("MoveLeftUP").transform;
-        c.MoveLeftUP.position = new Vector3(-0.5f, 0, 0);
-        c.MoveRightDown = new Vector3(3, -1, 0);
         c.SkillCoolingTime = new float[] { 3, 4, 6, 8, 10, 12, 15 };
         c.RevocerHPAndMPCoolingTime = new float[] { 5, 5 };
         a.DamageEffect = damageEffect;
@@ -138,8 +174,8 @@ static class Stage
         a.LevelEffect = Effect("LevelUp");
         p.AttackParticleS = Many(5, i => Effect("AttackEffect" + i));
         p.SkillParticleS = Many(15, i => Effect("SkillEffect" + i));
-        p.m_cameraCharacter = mainCamera.GetComponent<Camera>();
-        p.m_cameraeffect = effectCamera.GetComponent<Camera>();
+        p.m_cameraCharacter = main;
+        p.m_cameraeffect = effect;
         p.m_colornormal = Color.white;
         p.m_colorskill = new Color(0.4f, 0.4f, 0.4f);
         p.TimeScale = 0.2f;
@@ -180,34 +216,7 @@ static class Stage
         Button("Auto", buttons, Call(c, "AutoAttack"));
         c.m_notificationAutoAtk = Label("AutoOn", buttons, "Auto fight", false).gameObject;
         c.m_imgAuto = Add<UITexture>("AutoIcon", buttons, false);
-
-        GameObject level = Obj("LevelControl");
-        EnemyCreateControl spawner = Add<EnemyCreateControl>(level);
-        spawner.BackTexture = Add<UITexture>("Back", Obj("BackAnchor", ui));
-        PassLevelControlUI pass = Add<PassLevelControlUI>(level);
-        pass.m_panelPause = Obj("PausePanel", ui, false);
-        Button("Pause", buttons, Call(pass, "Pause"));
-        Button("Resume", pass.m_panelPause, Call(pass, "Resume"));
-        Button("MainMenu", pass.m_panelPause, Call(pass, "MainMenu"));
-        Button("Rate", pass.m_panelPause, Call(pass, "RateGame"));
-        c.DeathReturnTown = Obj("DeathPanel", ui, false);
-        Button("BackToTown", c.DeathReturnTown, Call(pass, "MainMenu"));
-        Rewards(pass, ui);
-
-        GameObject boss = Obj("BossHPUI", ui);
-        BossHPBarControl bar = Add<BossHPBarControl>(boss);
-        bar.ShowGa = Obj("Show", boss, false);
-        bar.BarColorList = new[] { Color.red, new Color(1, 0.5f, 0), Color.green };
-        bar.HPBar = Bar("HPBar", bar.ShowGa);
-        bar.HPBarBack = Bar("HPBarBack", bar.ShowGa);
-        bar.HPBarBackShade = Bar("HPBarBackShade", bar.ShowGa);
-        bar.HPBackSprite = Sprite("Back", bar.ShowGa);
-        bar.HPBackSpriteShade = Sprite("BackShade", bar.ShowGa);
-        bar.HPLabel = Label("Bars", bar.ShowGa);
-        bar.BossName = Label("Name", bar.ShowGa);
-
-        InfoControl info = Add<InfoControl>("Info", ui);
-        info.textL = Add<UITextList>(info.gameObject);
+        return c;
     }
 
     static void Rewards(PassLevelControlUI pass, GameObject ui)

@@ -41,6 +41,7 @@ static class Town
         Shop(control, shop, warning, gold);
         Skills(skills, warning);
         Map(map, warning);
+        Arena.Menus(arena, warning);
         Guides(ui, top, profile, arena, weaponGrid, equipButton, profileTab, shopTab, skillTab, mapTab, arenaTab);
     }
 

@@ -80,7 +80,10 @@ namespace UnityEngine
 
         void Enter(string name) { current = name; timeInState = 0; }
 
-        /// <summary>One frame: a higher state whose bool is true cuts in; a looping state ends when its
+        /// <summary>The state playing now (not a Unity API; the host shows it).</summary>
+        public string StateName { get { return GetCurrentAnimatorStateInfo(0).name; } }
+
+        /// <summary>One frame: a higher state whose bool is true (and not the current one's) cuts in; a looping state ends when its
         /// bool turns false; a state played to its end goes on to the next one if that one's bool
         /// is true (or it has none), else back to the default.</summary>
         internal void Tick(float dt)
@@ -95,7 +98,7 @@ namespace UnityEngine
             for (int i = 0; i < ctrl.States.Count; i++)
             {
                 RuntimeAnimatorController.State s = ctrl.States[i];
-                if (s.Name == current || !s.Entry || s.Bool == null || !GetBool(s.Bool)) continue;
+                if (s.Name == current || !s.Entry || s.Bool == null || s.Bool == cur.Bool || !GetBool(s.Bool)) continue;
                 if (idle || i < rank) { Enter(s.Name); return; }
             }
             if (cur.Loop && cur.Bool != null && !GetBool(cur.Bool)) { Enter(ctrl.DefaultState); return; }

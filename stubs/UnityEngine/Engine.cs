@@ -269,7 +269,8 @@ namespace UnityEngine
             if (y is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame) return false;
             if (y is WaitForSeconds) return Time.time >= co.waitUntil - 1e-6f;
-            if (y is WWW www) return www.isDone;
+            // The frame waits for a reply in flight, as if the network answered within the frame.
+            if (y is WWW www) { www.Wait(); return true; }
             if (y is AsyncOperation op) return op.isDone;
             if (y is Coroutine other) return other.done;
             return true;

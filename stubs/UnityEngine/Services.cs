@@ -249,6 +249,7 @@ namespace UnityEngine
         }
 
         public string url { get; }
+        internal void Wait() { try { request.Wait(); } catch (AggregateException) { } }
         public bool isDone { get { return request.IsCompleted; } }
         public string text { get { return isDone ? request.Result : ""; } }
         public string error { get { return isDone ? failure : null; } }
