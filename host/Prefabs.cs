@@ -68,6 +68,7 @@ static class Prefabs
         clothes.WeaponPosi = Obj("Hand", body).transform;
         clothes.m_skillPos = Obj("SkillPos", hero).transform;
         clothes.HairModel = Add<SkinnedMeshRenderer>("Hair", hero);
+        Add<MeshPrefab>(clothes.HairModel.gameObject).mesh = clothes.HairModel.sharedMesh = new Mesh();
         ShowWing wings = Add<ShowWing>(hero);
         for (int i = 1; i <= 4; i++) wings.m_listWing.Add(Obj("Wing" + i, hero, false));
         return hero;
