@@ -40,24 +40,21 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { }
+        public void Pause() { }
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class Animation : Behaviour
     {
-        public bool isPlaying;
-        public bool Play() { isPlaying = true; return true; }
+        public bool Play() { return true; }
     }
 
     /// <summary>An orthographic camera: a screen point maps to the world through orthographicSize.</summary>
     public class Camera : Behaviour
     {
         public float orthographicSize = 1;
-        public bool orthographic = true;
 
         /// <summary>The active camera tagged MainCamera.</summary>
         public static Camera main

@@ -14,7 +14,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<float, Object>> doomed = new List<KeyValuePair<float, Object>>();
-        static readonly List<Behaviour> pendingAwake = new List<Behaviour>();
         static int building;
         static string pendingScene;
         static AsyncOperation pendingAsync;
@@ -43,7 +42,6 @@ namespace UnityEngine
             {
                 t.gameObject.asset = true;
                 scene.Remove(t.gameObject);
-                pendingAwake.RemoveAll(b => b.gameObject == t.gameObject);
             }
             return go;
         }
@@ -52,9 +50,7 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (!(c is Behaviour b) || c.gameObject.asset) return;
-            if (building > 0) { pendingAwake.Add(b); return; }
-            if (c.gameObject.activeInHierarchy) Wake(b);
+            if (c is Behaviour b && !c.gameObject.asset && building == 0 && c.gameObject.activeInHierarchy) Wake(b);
         }
 
         static void Wake(Behaviour b)
@@ -69,10 +65,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in made)
                 foreach (Behaviour b in go.components.OfType<Behaviour>().ToList())
-                {
-                    pendingAwake.Remove(b);
                     if (go.activeInHierarchy) Wake(b);
-                }
         }
 
         internal static List<Behaviour> ActiveBehaviours(GameObject go)
@@ -288,7 +281,6 @@ namespace UnityEngine
         {
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.frameCount++;
             List<Behaviour> live = Scene.SelectMany(g => g.components.OfType<Behaviour>()).ToList();
             foreach (Behaviour b in live)
                 if (!b.started && b.awoken && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed)
@@ -315,7 +307,7 @@ namespace UnityEngine
                 string name = pendingScene;
                 pendingScene = null;
                 LoadNow(name);
-                if (pendingAsync != null) { pendingAsync.isDone = true; pendingAsync.progress = 1; pendingAsync = null; }
+                if (pendingAsync != null) { pendingAsync.isDone = true; pendingAsync = null; }
             }
         }
 
@@ -345,10 +337,10 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in Roots.ToList()) DestroyNow(go);
-            scene.Clear(); builders.Clear(); coroutines.Clear(); doomed.Clear(); pendingAwake.Clear();
+            scene.Clear(); builders.Clear(); coroutines.Clear(); doomed.Clear();
             pendingScene = null; pendingAsync = null; building = 0;
             Resources.Clear();
-            Time.timeScale = 1; Time.time = 0; Time.frameCount = 0;
+            Time.timeScale = 1; Time.time = 0;
             Application.loadedLevelName = "";
             Input.Release();
         }

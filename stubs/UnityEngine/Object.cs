@@ -53,11 +53,6 @@ namespace UnityEngine
         {
             return (T)Engine.Instantiate(original, position, rotation, null);
         }
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject go = original as GameObject ?? (original as Component).gameObject;
-            return (T)Engine.Instantiate(original, go.transform.position, go.transform.rotation, null);
-        }
     }
 
     public sealed class GameObject : Object
@@ -65,7 +60,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true, keep, asset;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -164,7 +158,6 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
-        public bool isActiveAndEnabled { get { return on && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -179,8 +172,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method)]

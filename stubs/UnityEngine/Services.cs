@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime;
         public static float timeScale = 1;
         public static float time;
-        public static int frameCount;
     }
 
     public static class Debug
@@ -50,7 +49,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
     }
 
     /// <summary>Kept in one file: the path in the environment variable PLAYERPREFS_FILE, else
@@ -82,7 +80,7 @@ namespace UnityEngine
                 string[] p = line.Split('\t');
                 if (p.Length != 3) continue;
                 string key = Unescape(p[1]), v = Unescape(p[2]);
-                values[key] = p[0] == "i" ? int.Parse(v) : p[0] == "f" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
+                values[key] = p[0] == "i" ? int.Parse(v) : (object)v;
             }
         }
 
@@ -92,9 +90,7 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string v = kv.Value is float f ? f.ToString("R", System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
-                sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
+                sb.Append(kv.Value is int ? "i" : "s").Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value.ToString())).Append('\n');
             }
             File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
         }
@@ -117,12 +113,9 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
@@ -178,7 +171,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     /// <summary>The host holds a finger (or the mouse) at a screen point and lifts it.</summary>
