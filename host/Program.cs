@@ -18,11 +18,15 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         string seed = Environment.GetEnvironmentVariable("GAME_SEED");
         UnityEngine.Random.InitState(seed == null ? Environment.TickCount : int.Parse(seed));
-        Prefabs.Register();
-        StartScenes.Register();
-        Town.Register();
-        Stage.Register();
-        Arena.Register();
+        // Like the editor's assets, the prefabs are made without any of their scripts running.
+        Engine.Build(() =>
+        {
+            Prefabs.Register();
+            StartScenes.Register();
+            Town.Register();
+            Stage.Register();
+            Arena.Register();
+        });
         Engine.LoadNow(StartScenes.First);
     }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
 
         /// <summary>Fixed length of one frame in seconds, before Time.timeScale.</summary>
         public static float FrameStep = 0.02f;
-        internal static IEnumerable<GameObject> Scene { get { return scene.Where(g => !g.destroyed).ToList(); } }
+        internal static IEnumerable<GameObject> Scene { get { return scene.Where(g => !g.destroyed && !g.IsAsset).ToList(); } }
         public static IEnumerable<GameObject> Roots { get { return Scene.Where(g => g.transform.parent == null); } }
 
         public static void RegisterScene(string name, Action build) { builders[name] = build; }
@@ -35,14 +35,11 @@ namespace UnityEngine
             if (building == 0) WakeUp(scene.Skip(first).ToList());
         }
 
-        /// <summary>Makes a prefab: it leaves the scene and none of its scripts run.</summary>
+        /// <summary>Makes a prefab: it and what is put under it leave the scene, and none of their
+        /// scripts run.</summary>
         public static GameObject MakeAsset(GameObject go)
         {
-            foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
-            {
-                t.gameObject.asset = true;
-                scene.Remove(t.gameObject);
-            }
+            go.asset = true;
             return go;
         }
 
@@ -50,7 +47,7 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (c is Behaviour b && !c.gameObject.asset && building == 0 && c.gameObject.activeInHierarchy) Wake(b);
+            if (c is Behaviour b && building == 0 && c.gameObject.activeInHierarchy) Wake(b);
         }
 
         static void Wake(Behaviour b)
@@ -75,7 +72,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject go, List<Behaviour> before)
         {
-            if (building > 0 || go.asset) return;
+            if (building > 0 || go.IsAsset) return;
             List<Behaviour> after = ActiveBehaviours(go);
             foreach (Behaviour b in before.Except(after))
             {

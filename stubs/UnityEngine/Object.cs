@@ -76,6 +76,7 @@ namespace UnityEngine
         {
             get { return selfActive && !asset && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
+        internal bool IsAsset { get { return asset || (transform.parent != null && transform.parent.gameObject.IsAsset); } }
         public void SetActive(bool value)
         {
             if (selfActive == value) return;

@@ -87,7 +87,7 @@ namespace UnityEngine
         }
         static void Collect<T>(Transform t, List<T> found, bool includeInactive)
         {
-            if (!includeInactive && !t.gameObject.activeInHierarchy && !t.gameObject.asset) return;
+            if (!includeInactive && !t.gameObject.activeInHierarchy && !t.gameObject.IsAsset) return;
             found.AddRange(t.gameObject.GetComponents<T>());
             foreach (Transform c in t.children) Collect(c, found, includeInactive);
         }
