@@ -19,7 +19,7 @@ public static class Player
             if (line == "" || line.StartsWith("#")) continue;
             if (line == "quit") break;
             try { output.Write(Do(line)); }
-            catch (Exception e) when (e is ArgumentException || e is FormatException) { output.WriteLine("? " + e.Message); }
+            catch (Exception e) { output.WriteLine("? " + e.Message); }
         }
         PlayerPrefs.Save();
     }
