@@ -6,13 +6,21 @@ using State = UnityEngine.RuntimeAnimatorController.State;
 /// <summary>The stage scene the map's fight button loads, and the prefabs it spawns.</summary>
 static class Stage
 {
-    static GameObject damageEffect;
+    static GameObject damageEffect, baoJi, levelUp;
     public static GameObject hdText;
-    static GameObject[] drops;
+    static GameObject[] drops, attackEffects, skillEffects;
 
     public static void Register()
     {
         damageEffect = Effect("DamageEffect");
+        baoJi = Effect("BaoJi");
+        RandomInitRotation spin = Add<RandomInitRotation>(baoJi);
+        spin.objectTran = baoJi.transform;
+        spin.RotaZ = true;
+        spin.ScaleXMin = spin.ScaleXMax = spin.ScaleYMin = spin.ScaleYMax = spin.ScaleZMin = spin.ScaleZMax = 1;
+        levelUp = Effect("LevelUp");
+        attackEffects = Many(5, i => Effect("AttackEffect" + i));
+        skillEffects = Many(15, i => Effect("SkillEffect" + i));
         hdText = Engine.MakeAsset(Obj("HDText"));
         Add<HPTextUI>(hdText).label = Label("Label", hdText);
         Add<DelayedDisable>(hdText);
@@ -166,14 +174,10 @@ static class Stage
         c.SkillCoolingTime = new float[] { 3, 4, 6, 8, 10, 12, 15 };
         c.RevocerHPAndMPCoolingTime = new float[] { 5, 5 };
         a.DamageEffect = damageEffect;
-        a.BaoJiEffect = Effect("BaoJi");
-        RandomInitRotation spin = Add<RandomInitRotation>(a.BaoJiEffect);
-        spin.objectTran = a.BaoJiEffect.transform;
-        spin.RotaZ = true;
-        spin.ScaleXMin = spin.ScaleXMax = spin.ScaleYMin = spin.ScaleYMax = spin.ScaleZMin = spin.ScaleZMax = 1;
-        a.LevelEffect = Effect("LevelUp");
-        p.AttackParticleS = Many(5, i => Effect("AttackEffect" + i));
-        p.SkillParticleS = Many(15, i => Effect("SkillEffect" + i));
+        a.BaoJiEffect = baoJi;
+        a.LevelEffect = levelUp;
+        p.AttackParticleS = attackEffects;
+        p.SkillParticleS = skillEffects;
         p.m_cameraCharacter = main;
         p.m_cameraeffect = effect;
         p.m_colornormal = Color.white;
