@@ -280,6 +280,6 @@ public class WingTests
         }
         Assert.Equal(4, PlayerPrefs.GetInt("IDWings"));
         Assert.NotNull(Player.Find("CharacterPrefabModel/Wing4"));
-        Assert.Equal("Orange/Weapon1", "Orange/" + GameObject.Find("CharacterPrefabModel").GetComponent<CharacterAutoReClothes>().WeaponModel.name.Replace("(Clone)", ""));
+        Assert.Same(Resources.Load("CharacterModel/Weapon/Orange/Weapon1", typeof(GameObject)), Init<CharacterReClothes>().AtCharacterWeaponModel);
     }
 }
