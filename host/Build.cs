@@ -63,6 +63,15 @@ static class Build
         return b;
     }
 
+    /// <summary>Lays COVER over TARGET (anchored to its edges) at DEPTH: while it is active and above
+    /// the target, it takes the target's taps.</summary>
+    public static T Cover<T>(T cover, GameObject target, int depth) where T : UIWidget
+    {
+        cover.SetAnchor(target, 0, 0, 0, 0);
+        cover.depth = depth;
+        return cover;
+    }
+
     public static EventDelegate Call(Component target, string method, object arg = null) { return new EventDelegate(target, method, arg); }
     public static EventDelegate Show(GameObject target, bool active = true) { return new EventDelegate(target, "SetActive", active); }
 

@@ -28,12 +28,12 @@ public static class Player
     public static string Do(string line)
     {
         string[] words = line.Split(' ', 2);
-        string rest = words.Length > 1 ? words[1].Trim() : "";
+        string rest = words.Length > 1 ? words[1].Trim() : "", said = "";
         switch (words[0])
         {
-            case "click": Find(rest).SendMessage("OnClick"); break;
-            case "press": Find(rest).SendMessage("OnPress", true); break;
-            case "release": Find(rest).SendMessage("OnPress", false); break;
+            case "click": said = Tap(rest, "OnClick"); break;
+            case "press": said = Tap(rest, "OnPress", true); break;
+            case "release": said = Tap(rest, "OnPress", false); break;
             case "type":
                 string[] t = rest.Split(' ', 2);
                 Find(t[0]).GetComponent<UIInput>().value = t.Length > 1 ? t[1] : "";
@@ -54,7 +54,24 @@ public static class Player
             default: throw new ArgumentException("unknown command " + words[0]);
         }
         Engine.Frame();
-        return "";
+        return said;
+    }
+
+    /// <summary>Taps NAME as NGUI does, on the topmost collider there: an active widget laid over it
+    /// (anchored to it or to a parent of it) at a higher depth takes the tap, and nothing under a
+    /// panel parked off screen can be touched.</summary>
+    static string Tap(string name, string message, object value = null)
+    {
+        GameObject target = Find(name);
+        for (Transform p = target.transform; p != null; p = p.parent)
+            if (p.localPosition.x >= 5000) throw new ArgumentException(name + " is off screen");
+        UIWidget own = target.GetComponent<UIWidget>();
+        UIWidget cover = Active().Select(g => g.GetComponent<UIWidget>())
+            .Where(w => w != null && w.anchorTarget != null && w.depth > (own == null ? 0 : own.depth)
+                && target.transform.IsChildOf(w.anchorTarget.transform) && !target.transform.IsChildOf(w.transform))
+            .OrderByDescending(w => w.depth).FirstOrDefault();
+        (cover == null ? target : cover.gameObject).SendMessage(message, value);
+        return cover == null ? "" : cover.name + " takes the tap\n";
     }
 
     /// <summary>An active object by name, by a path of names ("Shop/Buy"), with "#N" for the Nth match.</summary>
@@ -107,7 +124,11 @@ public static class Player
         if (!t.gameObject.activeInHierarchy) return;
         sb.Append(' ', depth * 2).Append(t.name);
         if (t.localPosition.x >= 5000) { sb.Append(" (off screen)\n"); return; }
+        // A panel's or widget's alpha applies to what is under it too.
+        float alpha = t.GetComponent<UIPanel>()?.alpha ?? t.GetComponent<UIWidget>()?.color.a ?? 1;
+        if (alpha <= 0) { sb.Append(" (invisible)\n"); return; }
         foreach (Component c in t.gameObject.GetComponents<Component>()) sb.Append(Describe(c));
+        if (alpha < 1) sb.Append(" alpha=" + alpha.ToString("0.00"));
         sb.Append('\n');
         foreach (Transform child in t) Show(child, depth + 1, sb);
     }
@@ -120,6 +141,9 @@ public static class Player
         {
             case UILabel l: return " \"" + l.text.Replace("\n", " | ") + "\"";
             case UISprite s: return (s.spriteName != "" ? " [" + s.spriteName + "]" : "") + (s.fillAmount < 1 ? " fill=" + s.fillAmount.ToString("0.00") : "");
+            case UITexture x when x.mainTexture != null: return " [" + x.mainTexture.name + "]";
+            case UnityEngine.UI.RawImage x when x.texture != null: return " [" + x.texture.name + "]";
+            case UITextList x: return " \"" + string.Join(" | ", x.lines) + "\"";
             case UIProgressBar b: return " bar=" + b.value.ToString("0.00");
             case UIInput i: return " input=\"" + i.value + "\"";
             case UIToggle g: return g.value ? " (on)" : "";

@@ -198,6 +198,7 @@ static class Stage
         hud.HDTextGa = hdText;
         hud.m_imgicon = Add<UITexture>("Portrait", top);
         c.HUDEffect = Sprite("HUDEffect", top);
+        c.HUDEffect.color = new Color(0, 0, 0, 0);
         Add<TweenAlpha>(c.HUDEffect.gameObject);
         Add<UIPlayTween>(c.HUDEffect.gameObject);
 
@@ -231,14 +232,16 @@ static class Stage
         pass.SurplusTime = 10;
         pass.SlowSpeedTimeS = 0.5f;
         pass.SurplusTimeLabel = Label("Time", pass.FanPaiGa);
-        pass.CommonGoodsIcon = Many(4, i => Button("Common" + (i + 1), pass.FanPaiGa, Call(pass, "Common" + (i + 1))).GetComponent<UISprite>());
+        GameObject commons = Obj("CommonCards", pass.FanPaiGa), advanced = Obj("AdvancedCards", pass.FanPaiGa);
+        pass.CommonGoodsIcon = Many(4, i => Button("Common" + (i + 1), commons, Call(pass, "Common" + (i + 1))).GetComponent<UISprite>());
         pass.CommonGoodsName = pass.CommonGoodsIcon.Select(s => Label("Name", s.gameObject)).ToArray();
-        pass.AdvancedGoodsIcon = Many(4, i => Button("Advanced" + (i + 1), pass.FanPaiGa, Call(pass, "Advanced" + (i + 1))).GetComponent<UISprite>());
+        pass.AdvancedGoodsIcon = Many(4, i => Button("Advanced" + (i + 1), advanced, Call(pass, "Advanced" + (i + 1))).GetComponent<UISprite>());
         pass.AdvancedGoodsName = pass.AdvancedGoodsIcon.Select(s => Label("Name", s.gameObject)).ToArray();
         pass.AdvancedGoldLab = pass.AdvancedGoodsIcon.Select(s => Label("Cost", s.gameObject)).ToArray();
         pass.DefaultCommonPai = Add<UIPlayTween>(pass.CommonGoodsIcon[0].gameObject);
-        pass.BoxCollideShadeCommon = Obj("CommonTaken", pass.FanPaiGa, false);
-        pass.BoxCollideShadeAdvanced = Obj("AdvancedTaken", pass.FanPaiGa, false);
+        // A row's shade covers its cards once one is taken.
+        pass.BoxCollideShadeCommon = Cover(Sprite("CommonTaken", pass.FanPaiGa, "", false), commons, 1).gameObject;
+        pass.BoxCollideShadeAdvanced = Cover(Sprite("AdvancedTaken", pass.FanPaiGa, "", false), advanced, 1).gameObject;
         pass.ReturnTownGa = Button("ReturnTown", pass.FanPaiGa, Call(pass, "MainMenu")).gameObject;
     }
 }

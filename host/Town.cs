@@ -162,7 +162,7 @@ static class Town
         s.MenuGa = Obj("SkillMenu", panel);
         s.SkillGa = Many(7, i => Sprite("Skill" + (i + 1), panel));
         // A locked skill's lock covers its icon: a tap shows the unlock level and opens no menu.
-        s.SkillLockGa = Many(7, i => Button("Skill" + (i + 1) + "Lock", panel, Call(s, "OnClickSkill" + (i + 1))).gameObject);
+        s.SkillLockGa = Many(7, i => Cover(Button("Skill" + (i + 1) + "Lock", panel, Call(s, "OnClickSkill" + (i + 1))).GetComponent<UISprite>(), s.SkillGa[i].gameObject, 20).gameObject);
         for (int i = 0; i < 7; i++)
         {
             UIButton b = Add<UIButton>(s.SkillGa[i].gameObject);
@@ -177,8 +177,11 @@ static class Town
         s.SkillLab = Label("SkillText", panel);
         GameObject place = Obj("Shortcuts", panel);
         s.PlaceSkillGa = Sprite("ShortcutBar", place);
-        s.PlaceBoxCollideUI = Sprite("ShortcutCover", place);
+        // The cover lies over the slots (the script sets its depth: 17 above them, 12 below them
+        // while a skill is being placed).
+        s.PlaceBoxCollideUI = Cover(Sprite("ShortcutCover", place), place, 17);
         s.PlaceSkillIcon = Many(3, i => Button("Shortcut" + (i + 1), place, Call(s, "SaveShortcutsSkill" + (i + 1))).GetComponent<UISprite>());
+        foreach (UISprite slot in s.PlaceSkillIcon) slot.depth = 14;
         s.PlaceSkillOutGlowGa = Many(3, i => Obj("Glow", s.PlaceSkillIcon[i].gameObject, false));
         s.OnClickShortcutsSkillTab = Label("ChooseShortcut", panel, "Choose a shortcut slot").gameObject;
         s.SkillExplain = Label("ShortcutExplain", panel, "The skill goes into the slot you tap").gameObject;
@@ -193,8 +196,8 @@ static class Town
         string[] letters = { "A", "B", "C", "D", "E", "F", "G", "H", "I" };
         m.MapForms = Many(7, i =>
         {
-            Button("Chapter" + (i + 1), m.LevelBack1, Call(m, "OnClickBigLevel" + letters[i]));
-            return Sprite("Chapter" + (i + 1) + "Locked", m.LevelBack1).gameObject;
+            UIButton chapter = Button("Chapter" + (i + 1), m.LevelBack1, Call(m, "OnClickBigLevel" + letters[i]));
+            return Cover(Label("Chapter" + (i + 1) + "Locked", m.LevelBack1, "Locked"), chapter.gameObject, 1).gameObject;
         });
         m.CombatIconBack = Many(9, i => Sprite("StageBack" + (i + 1), m.LevelBack2, "", false).gameObject);
         m.CombatIconOn = Many(9, i => Button("Stage" + (i + 1), m.CombatIconBack[i], Call(m, "OnClickLittleLevel" + letters[i])).gameObject);

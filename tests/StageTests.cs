@@ -23,7 +23,7 @@ public class StageTests
         Game();
         ToTown();
         Do("click MapTab");
-        Assert.NotNull(Player.Find("Chapter2Locked"));
+        Assert.Equal("Chapter2Locked takes the tap\n", Do("click Chapter2"));
         Assert.Throws<System.ArgumentException>(() => Player.Find("Chapter1Locked"));
         Do("click Chapter1");
         Assert.NotNull(Player.Find("Stage1"));
@@ -195,11 +195,13 @@ public class StageTests
         ToStage();
         System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
         Debug.Sink = log.Add;
+        Assert.Equal("HUDEffect (invisible)\n", Do("show HUDEffect"));
         Hero().ReduceHP(100000);
         Assert.True(Hero().Death);
         Assert.Contains("Advertisement shown", log);
-        Assert.True(Player.Find("HUDEffect").GetComponent<UIPlayTween>().playedForward);
-        Do("wait 3.5");
+        Do("wait 0.5");
+        Assert.Equal("HUDEffect alpha=0.50\n", Do("show HUDEffect"));
+        Do("wait 3");
         Assert.Throws<System.ArgumentException>(() => Player.Find("DeathPanel"));
         Do("wait 1", "click BackToTown", "wait 0.5");
         Assert.Equal("GamePrepare", Application.loadedLevelName);
@@ -228,6 +230,8 @@ public class StageTests
         Do("click Common2");
         Assert.StartsWith("Gold ", Text("Common2/Name"));
         Assert.Equal(int.Parse(Text("Common2/Name").Substring(5)), Init<CharacterProperty>().Gold);
+        Assert.Equal("CommonTaken takes the tap\n", Do("click Common3"));
+        Assert.Equal("", Text("Common3/Name"));
         Do("wait 12");
         Assert.Equal("GamePrepare", Application.loadedLevelName);
     }

@@ -195,17 +195,20 @@ public class TownShopTests
     public void SkillsShowLocksAreLearnedWithGoldAndGoOnShortcuts()
     {
         Game();
+        Do("wait 3");
+        Messenger.Broadcast("AddExp", 1000);
+        PlayerPrefs.SetInt("GuideLv5", 1);
         ToTown();
         Do("click SkillTab", "wait 0.1");
-        Assert.NotNull(Player.Find("Skill3Lock"));
-        Do("click Skill3Lock");
-        Assert.StartsWith("Unlock Level 5：", Text("SkillText"));
+        // The lock takes the tap: it shows the unlock level and opens no menu.
+        Assert.Equal("Skill4Lock takes the tap\n", Do("click Skill4"));
+        Assert.StartsWith("Unlock Level 10：", Text("SkillText"));
+        Assert.Throws<System.ArgumentException>(() => Player.Find("Learn"));
 
-        Messenger.Broadcast("AddExp", 1000);
-        Do("click MapTab", "click SkillTab", "wait 0.1");
-        Messenger.Broadcast("ReduceGold", 1000);
-        Do("click Skill4", "click Learn");
+        Messenger.Broadcast("ReduceGold", 1001);
+        Do("click Skill3", "click Learn");
         Assert.Equal("Not enough gold You can not learn skill !", Text("WarningWindow/Content"));
+        Messenger.Broadcast("AddGold", 1);
         Do("click Skill3", "click Learn");
         Assert.Equal("Yes", PlayerPrefs.GetString("Skill3"));
         Assert.Equal(0, Init<CharacterProperty>().Gold);

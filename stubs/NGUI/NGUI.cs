@@ -1,5 +1,5 @@
 // Stand-in for the NGUI scripts the game uses: widgets hold what is set; a tap reaches an object
-// as NGUI's OnClick message, and a UIButton on it runs its onClick list.
+// as NGUI's OnClick message, and a UIButton on it runs its onClick list; TweenAlpha fades a widget.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -139,13 +139,36 @@ public class UITextList : MonoBehaviour
     public void Add(string text) { lines.Add(text); }
 }
 
+/// <summary>Plays the tweens on its object, forward or back.</summary>
 public class UIPlayTween : MonoBehaviour
 {
-    public bool playedForward;
-    public void Play(bool forward) { playedForward = forward; }
+    public void Play(bool forward)
+    {
+        foreach (TweenAlpha t in GetComponents<TweenAlpha>()) t.Play(forward);
+    }
 }
 
-public class TweenAlpha : MonoBehaviour { public float from = 1, to = 1; }
+/// <summary>Once played, fades its widget's alpha from "from" to "to" (or back) over duration seconds.</summary>
+public class TweenAlpha : MonoBehaviour
+{
+    public float from = 1, to = 1, duration = 1;
+    float played = -1;
+    bool forward;
+    public void Play(bool forward) { this.forward = forward; played = 0; Sample(); }
+    void Update()
+    {
+        if (played < 0) return;
+        played = Mathf.Clamp(played + Time.deltaTime, 0, duration);
+        Sample();
+        if (played >= duration) played = -1;
+    }
+    void Sample()
+    {
+        float f = forward ? played / duration : 1 - played / duration;
+        UIWidget w = GetComponent<UIWidget>();
+        w.color = new Color(w.color.r, w.color.g, w.color.b, from + (to - from) * f);
+    }
+}
 
 public class UICamera : MonoBehaviour
 {
