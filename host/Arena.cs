@@ -81,7 +81,8 @@ static class Arena
         profile.m_playertopdata = playerRow;
         GameObject menu = profile.m_listButtonLeft;
         Tab("NearbyTab", menu, 3, nearby).GetComponent<UIButton>().onClick.Add(Call(profile, "User_TopPlayers"));
-        Tab("MatchupTab", menu, 3, matchup);
+        // The arena opens on the matchup list, which reads the player's level for the fight gate.
+        Tab("MatchupTab", menu, 3, matchup).startsActive = true;
         Tab("RankingTab", menu, 3, ranking);
         Tab("HistoryTab", menu, 3, history);
         Tab("BossTab", menu, 3, bosses);
@@ -128,6 +129,7 @@ static class Arena
         icon.m_objIcon = iconItem;
         icon.m_Icon = Add<UITexture>("MyIcon", icon.gameObject);
         icon.m_posGrid = Add<UIGrid>("IconGrid", Obj("IconPanel", icon.gameObject));
+        icon.m_posGrid.maxPerLine = 7;
         icon.m_posGrid.gameObject.SetActive(false);
         Button("ChangeIcon", menu, Call(icon, "OpenChooseIcon"));
 
@@ -145,6 +147,9 @@ static class Arena
         inspector.txtHit = Label("Hit", p);
         inspector.m_txtRank = Label("Rank", p);
         inspector.m_iconrank = Add<UITexture>("RankIcon", p);
+        inspector.m_imgrank1 = new Texture2D { name = "RankGold" };
+        inspector.m_imgrank2 = new Texture2D { name = "RankSilver" };
+        inspector.m_imgrank3 = new Texture2D { name = "RankBronze" };
         inspector.m_iconplayer = Add<UITexture>("Icon", p);
         inspector.m_listIcon = icons;
         inspector.m_ModelCharacter = Obj("PreviewModel", inspector.gameObject, false);
@@ -249,7 +254,7 @@ static class Arena
         battle.m_imgLose = Obj("Lose", panel, false);
         battle.m_paneplayerarena = Obj("PlayerResult", panel);
         battle.m_panelPlayerData = Obj("BossResult", panel, false);
-        battle.m_bosspanel = Obj("BossBanner", panel);
+        battle.m_bosspanel = Obj("VersusBanner", panel);
         battle.m_txtGold = Text("Gold", battle.m_panelPlayerData);
         end.m_listIcon = icons;
         end.m_lvPlayer = Text("PlayerLv", battle.m_paneplayerarena);

@@ -153,6 +153,7 @@ public static class Player
             case UnityEngine.UI.Dropdown d: return " option=" + d.value;
             case Animator a when a.runtimeAnimatorController != null: return " (" + a.StateName + ")";
             case EnemyProperty p: return " Lv" + p.Level + " HP " + p.MaxHp + At(c);
+            case RotationCar r: return " turns " + r.m_Rotation.name + " to " + r.m_Rotation.transform.eulerAngles.y.ToString("0") + "°";
             case CharacterAutoReClothes _: case DropGoods _: case CameraControl _: return At(c);
             default: return "";
         }

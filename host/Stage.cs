@@ -218,6 +218,7 @@ static class Stage
         hud.HPCountLabel = Label("Count", hp.gameObject);
         hud.MPCountLabel = Label("Count", mp.gameObject);
         c.RevocerHPAndMPCoolingShadeUI = new[] { Sprite("Shade", hp.gameObject), Sprite("Shade", mp.gameObject) };
+        foreach (UISprite shade in c.RevocerHPAndMPCoolingShadeUI) shade.fillAmount = 0;
         Button("Auto", buttons, Call(c, "AutoAttack"));
         c.m_notificationAutoAtk = Label("AutoOn", buttons, "Auto fight", false).gameObject;
         c.m_imgAuto = Add<UITexture>("AutoIcon", buttons, false);

@@ -32,7 +32,11 @@ static class StartScenes
             ReClothes clothes = Add<ReClothes>("ReClothes", ui);
             clothes.ModelPosi = Obj("ModelPosi", turntable).transform;
             RotationCar drag = Add<RotationCar>("Drag", ui);
-            drag.m_Rotation = turntable;
+            // The model stands at ModelPosi on no parent: a drag turns the camera around it.
+            drag.m_Rotation = Obj("CameraPivot", turntable);
+            Transform camera = GameObject.Find("Main Camera").transform;
+            camera.SetParent(drag.m_Rotation.transform, false);
+            camera.localPosition = new Vector3(0, 0.5f, -3);
             Set(drag, "m_valueadd", 2f);
 
             clothes.ManToggle = Tab("Man", ui, 1);
@@ -42,9 +46,9 @@ static class StartScenes
             clothes.m_charaterbt = Add<CustomCharater>("Custom", ui);
 
             GameObject name = Obj("Name", ui);
-            Add<UIInput>(name);
+            UIInput input = Add<UIInput>(name);
             EditNamePlayer edit = Add<EditNamePlayer>(name);
-            edit.m_name = Label("PlayerName", ui);
+            edit.m_name = input.label = Label("PlayerName", name);
             Button("Rename", ui, Call(edit, "ChangerName"));
 
             GameObject wings = Obj("Wings", ui);

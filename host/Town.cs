@@ -38,7 +38,7 @@ static class Town
         CharacterPanelUI panel = Profile(profile);
         Transform weaponGrid;
         UISprite equipButton = Bag(control, profile, panel, warning, ui, out weaponGrid);
-        Shop(control, shop, warning, gold);
+        Shop(control, shop, ui, warning, gold);
         Skills(skills, warning);
         Map(map, warning);
         Arena.Menus(arena, warning);
@@ -128,7 +128,7 @@ static class Town
         return grid;
     }
 
-    static void Shop(GameObject control, GameObject shop, WarningWindowUI warning, UILabel gold)
+    static void Shop(GameObject control, GameObject shop, GameObject ui, WarningWindowUI warning, UILabel gold)
     {
         ShopGoodsCreate s = Add<ShopGoodsCreate>(control);
         s.Shop_x = Prefabs.ShopItem;
@@ -141,7 +141,8 @@ static class Town
         s.m_Notifications = Obj("Notifications", shop, false);
         s.m_txtNovideo = Obj("NoVideo", shop, false);
 
-        BuyWindowUI buy = Add<BuyWindowUI>("Buy_Window", shop);
+        // Beside the warning window, never deactivated: its gold listener lives while the town does.
+        BuyWindowUI buy = Add<BuyWindowUI>("Buy_Window", ui);
         buy.CharacterGoldUI = gold;
         buy.Content = Label("Content", buy.gameObject);
         buy.WarningWindow = warning;
@@ -259,8 +260,7 @@ static class Town
 
         GuideControllLv5 lv5 = Add<GuideControllLv5>("GuideLv5", ui, false);
         lv5.m_listButton = first.m_listButton;
-        // The profile tab stays usable: the first step opens it to reach the gift weapon.
-        lv5.m_listtogle = tabs.Skip(1).ToArray();
+        lv5.m_listtogle = tabs;
         lv5.m_listSpriter = first.m_listSpriter;
         lv5.m_colorhide = first.m_colorhide;
         lv5.Colorshow = Color.white;
@@ -284,6 +284,8 @@ static class Town
             Step(equipButton, "Equip it.", dialogAt),
             Step(arenaTab.GetComponent<UISprite>(), "Now the arena is open.", dialogAt),
         };
+        // The tabs are locked during the guide: finishing the first step opens the profile.
+        lv5.m_listStep[0].m_listObjshow.Add(profile);
         profileTab.GetComponent<UIButton>().onClick.Add(Call(lv5, "SHowNextTartget"));
         equipButton.GetComponent<UIButton>().onClick.Add(Call(lv5, "SHowNextTartget"));
         arenaTab.GetComponent<UIButton>().onClick.Add(Call(lv5, "EndGuide"));

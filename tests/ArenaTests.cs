@@ -84,8 +84,12 @@ public class ArenaTests : IDisposable
         Do("touch 640 360", "untouch");
         Assert.Throws<ArgumentException>(() => Player.Find("PlayerInfo"));
 
+        // Bob's attack puts him on Alice's history; the level gate holds there too.
+        Do("wait 10", "click MatchupGrid/FighterRow(Clone)/Fight", "wait 5");
+        KillTheOtherFighter();
+        Do("wait 0.5");
         Arena(alice, "Alice", 4);
-        Do("click MatchupTab", "wait 0.5", "click MatchupGrid/FighterRow(Clone)/Fight");
+        Do("click HistoryTab", "wait 0.5", "click HistoryGrid/FighterRow(Clone)/Fight");
         Assert.Equal("Can't enter the arena!", Text("WarningWindow/Title"));
         Assert.Equal("GamePrepare", Application.loadedLevelName);
     }

@@ -123,6 +123,7 @@ public class StageTests
         Init<CharacterKnapsack>().SetProp(PropEnum.HPPotion, 2);
         Do("click MapTab", "click Chapter1", "click Stage1", "click Fight", "wait 0.5");
         Assert.Equal("X2", Text("HPPotion/Count"));
+        Assert.Equal(0, Player.Find("HPPotion/Shade").GetComponent<UISprite>().fillAmount);
         Hero().ReduceHP(300);
         Assert.Equal("120/420", Text("HUD/HP"));
         Do("click HPPotion");

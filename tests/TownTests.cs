@@ -38,11 +38,13 @@ public class TownTests
         Assert.Equal(1, PlayerPrefs.GetInt("CharacterType"));
         Assert.NotNull(GameObject.Find("SJS_Woman0(Clone)"));
 
-        float before = GameObject.Find("Turntable").transform.eulerAngles.y;
+        Assert.Equal("Drag turns CameraPivot to 0°\n", Do("show Drag"));
         Do("touch 700 300", "touch 600 300", "wait 0.1", "untouch");
-        Assert.NotEqual(before, GameObject.Find("Turntable").transform.eulerAngles.y);
+        Assert.NotEqual("Drag turns CameraPivot to 0°\n", Do("show Drag"));
 
-        Do("type Name Alice", "click Rename", "click EnterTown", "wait 0.5");
+        Do("type Name Alice", "click Rename");
+        Assert.Equal("Alice", Player.Find("PlayerName").GetComponent<UILabel>().text);
+        Do("click EnterTown", "wait 0.5");
         Assert.Equal("Alice", PlayerPrefs.GetString("NamePlayer"));
         Assert.Equal("GamePrepare", Application.loadedLevelName);
         Assert.NotNull(GameObject.Find("CharacterPrefabModel"));
@@ -141,6 +143,7 @@ public class TownShopTests
         int price = item.SellPrice;
         Do("click JacketGrid/Goods_X(Clone)", "click Sell");
         Assert.Equal(gold + price, Init<CharacterProperty>().Gold);
+        Assert.Equal("Gold：" + (gold + price), Text("TopBar/Gold"));
         Assert.Empty(Init<CharacterKnapsack>().GetEquipList(EquipTypeEnum.Jacket));
         Assert.False(PlayerPrefs.HasKey("Jacket" + item.EquipID));
         Assert.Equal(0, PlayerPrefs.GetInt("JacketSize"));
@@ -250,6 +253,8 @@ public class TownShopTests
         Do("click ArenaTab");
         Assert.Equal(1, PlayerPrefs.GetInt("GuideLv5"));
         Assert.NotNull(Player.Find("ArenaPanel"));
+        Do("click ProfileTab");
+        Assert.NotNull(Player.Find("ProfilePanel"));
     }
 }
 

@@ -83,7 +83,13 @@ public class UIButton : MonoBehaviour
     }
 }
 
-public class UIInput : MonoBehaviour { public string value = ""; }
+/// <summary>An input field: what is typed shows on its label.</summary>
+public class UIInput : MonoBehaviour
+{
+    public UILabel label;
+    string typed = "";
+    public string value { get { return typed; } set { typed = value; if (label != null) label.text = value; } }
+}
 
 /// <summary>Runs its lists when the object is pressed and released (a held button).</summary>
 public class UIEventTrigger : MonoBehaviour
