@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// On MoveCamera: follows the hero and moves the hero's right edge (CharacterControl.MoveRightDown.x)
-/// on to the furthest limit point opened so far. IsLimitMove[i] opens LimitPosi[i]; the waves open
-/// the next ones as they are cleared.
+/// On MoveCamera: follows the hero up to the furthest limit point opened so far, and puts the hero's
+/// right edge (CharacterControl.MoveRightDown.x) at the camera's right side there, so the hero can
+/// reach that point. IsLimitMove[i] opens LimitPosi[i]; the waves open the next ones as they are
+/// cleared.
 /// </summary>
 public class CameraControl : MonoBehaviour
 {
@@ -19,9 +20,9 @@ public class CameraControl : MonoBehaviour
     void Update()
     {
         int open = 0;
-        while (open + 1 < LimitPosi.Length && open + 1 < IsLimitMove.Length && IsLimitMove[open + 1])
+        while (open + 1 < LimitPosi.Length && IsLimitMove[open + 1])
             open++;
-        myControl.MoveRightDown.x = LimitPosi[open].x;
+        myControl.MoveRightDown.x = LimitPosi[open].x + Camera.main.orthographicSize * Screen.width / Screen.height;
         Vector3 posi = transform.position;
         posi.x = Mathf.Clamp(myControl.AtCharacterPrefab.transform.position.x, LimitPosi[0].x, LimitPosi[open].x);
         transform.position = posi;

@@ -107,6 +107,7 @@ public class ReClothes : MonoBehaviour {
 	
 	public void SetMan(){
 			manISwoman = true;
+			PlayerPrefs.SetInt("TypeBoy", 1);
 			// Only the Woman types are switched; any other type keeps its value.
 			if(myClothes.AtCharacterType == AtCharacterTypeEnum.SJS_Woman)
 			{
@@ -122,6 +123,7 @@ public class ReClothes : MonoBehaviour {
 
 	public void SetWoman(){
 manISwoman = false;
+PlayerPrefs.SetInt("TypeBoy", 0);
 if(myClothes.AtCharacterType == AtCharacterTypeEnum.SJS_Man)
 {
 		myClothes.AtCharacterType = AtCharacterTypeEnum.SJS_Woman;

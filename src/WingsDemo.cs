@@ -15,7 +15,7 @@ public class WingsDemo : MonoBehaviour {
     private void DropdownValueChanged(UnityEngine.UI.Dropdown change) {
         
         if (m_showwings == null)
-            m_showwings = GameObject.Find("SJS_Man0(Clone)").GetComponentInChildren<ShowWing>();
+            m_showwings = FindObjectOfType<ReClothes>().AtInstantiateModel.GetComponentInChildren<ShowWing>();
         if (m_showwings != null)
         {
             // The dialog is shown for every option except 0, which hides it along with all wings.

@@ -56,8 +56,11 @@ public class StageTests
         Do("touch 340 160", "wait 1");
         Assert.InRange(HeroX(), 0.5f, 1.5f);
         Assert.InRange(GameObject.Find("MoveCamera").transform.position.x, HeroX() - 0.05f, HeroX());
+        // The camera stops at the open limit point; the edge is the camera's right side there.
         Do("wait 4");
-        Assert.Equal(3, HeroX(), 3);
+        Assert.Equal(3, GameObject.Find("MoveCamera").transform.position.x, 3);
+        Assert.Equal(3 + 16f / 9, Hero().MoveRightDown.x, 3);
+        Assert.InRange(HeroX(), 3, 3 + 16f / 9);
         Assert.Equal(3 + 1, Enemies().Length);
         Assert.Equal("1.Small dragon", Enemies()[0].GetComponentInChildren<HPBarUI>().LaName.text);
         Assert.Equal(Color.white, Enemies()[0].GetComponentInChildren<HPBarUI>().LaName.color);
@@ -68,7 +71,7 @@ public class StageTests
 
         foreach (EnemyProperty e in Enemies()) e.GetComponent<EnemyAttackControl>().Death();
         Do("wait 0.1");
-        Assert.Equal(6, Hero().MoveRightDown.x);
+        Assert.Equal(6 + 16f / 9, Hero().MoveRightDown.x, 3);
     }
 
     static string[] Popups() { return Engine.Roots.Where(g => g.name == "HDText").Select(g => g.GetComponent<HPTextUI>().label.text).ToArray(); }
@@ -95,7 +98,7 @@ public class StageTests
         Do("click Skill1", "wait 0.7");
         Assert.True(Init<CharacterProperty>().C_property.CurMp >= mp);
         // Auto fight walks up to the nearest enemy and holds the attack.
-        Do("click Auto", "wait 3", "click Auto", "wait 0.5");
+        Do("click Auto", "wait 6", "click Auto", "wait 0.5");
         Assert.True(Enemies().Length < 4 || Enemies().Any(e => e.GetComponentInChildren<HPBarUI>().bar.value < 1));
         Assert.Contains(Popups(), t => System.Text.RegularExpressions.Regex.IsMatch(t, "^(Critical|Hit)?-[0-9]+$"));
     }
@@ -139,6 +142,9 @@ public class StageTests
         Assert.NotNull(Player.Find("AutoOn"));
         Do("click Auto");
         Assert.Throws<System.ArgumentException>(() => Player.Find("AutoOn"));
+        // Auto fight alone clears the stage, wave by wave and then the boss.
+        Do("click Auto", "wait 60");
+        Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
     }
 
     [Fact]

@@ -31,12 +31,12 @@ public class TownTests
     public void CharacterSelectSetsTheHeroTurnsThePreviewRenamesAndEntersTown()
     {
         Game();
-        Do("wait 3", "click Man");
-        Assert.Equal(AtCharacterTypeEnum.SJS_Man, Init<CharacterProperty>().CharacterType);
-        Assert.NotNull(GameObject.Find("SJS_Man0(Clone)"));
-        Do("click Woman");
+        Do("wait 3", "click Woman");
         Assert.Equal(1, PlayerPrefs.GetInt("CharacterType"));
         Assert.NotNull(GameObject.Find("SJS_Woman0(Clone)"));
+        Do("click Man");
+        Assert.Equal(AtCharacterTypeEnum.SJS_Man, Init<CharacterProperty>().CharacterType);
+        Assert.NotNull(GameObject.Find("SJS_Man0(Clone)"));
 
         Assert.Equal("Drag turns CameraPivot to 0°\n", Do("show Drag"));
         Do("touch 700 300", "touch 600 300", "wait 0.1", "untouch");
@@ -48,6 +48,11 @@ public class TownTests
         Assert.Equal("Alice", PlayerPrefs.GetString("NamePlayer"));
         Assert.Equal("GamePrepare", Application.loadedLevelName);
         Assert.NotNull(GameObject.Find("CharacterPrefabModel"));
+
+        // The chosen gender comes back at the next start.
+        Restart();
+        Do("wait 3", "click EnterTown", "wait 0.5");
+        Assert.Equal(AtCharacterTypeEnum.SJS_Man, Init<CharacterProperty>().CharacterType);
     }
 
     [Fact]
@@ -264,9 +269,11 @@ public class WingTests
     public void WingPreviewShowsEachWingAndSixOrangeItemsWearTheFourthWing()
     {
         Game();
-        Do("wait 3", "click Man", "wait 0.2", "select WingDropdown 2");
+        Do("wait 3", "select WingDropdown 2");
         Assert.Equal("You need to equip 3 special orange items", Player.Find("WingText").GetComponent<UnityEngine.UI.Text>().text);
-        Assert.NotNull(Player.Find("SJS_Man0(Clone)/Wing2"));
+        Assert.NotNull(Player.Find("SJS_Woman0(Clone)/Wing2"));
+        Do("click Man", "select WingDropdown 3");
+        Assert.NotNull(Player.Find("SJS_Man0(Clone)/Wing3"));
         Do("select WingDropdown 0");
         Assert.Throws<System.ArgumentException>(() => Player.Find("WingDialog"));
 
