@@ -157,15 +157,8 @@ static class Arena
         weapon.m_isDemo = true;
         weapon.WeaponPosi = Obj("Hand", inspector.m_ModelCharacter).transform;
         inspector.m_character = weapon;
-        inspector.m_showwings = Wings(inspector.m_ModelCharacter);
+        inspector.m_showwings = Prefabs.Wings(inspector.m_ModelCharacter);
         inspector.m_showwings.m_isDemo = true;
-    }
-
-    static ShowWing Wings(GameObject model)
-    {
-        ShowWing wings = Add<ShowWing>(model);
-        for (int i = 1; i <= 4; i++) wings.m_listWing.Add(Obj("Wing" + i, model, false));
-        return wings;
     }
 
     /// <summary>The other player's fighter (_InitAI): its scripts on the root, the model with the
@@ -186,7 +179,7 @@ static class Arena
         GameObject body = Obj("Body", damage);
         Add<Animator>(body).runtimeAnimatorController = Prefabs.HeroController();
         weapon.WeaponPosi = Obj("Hand", body).transform;
-        Wings(ai).m_isAI = true;
+        Prefabs.Wings(ai).m_isAI = true;
         foreach (Transform wing in ai.transform.Cast<Transform>().Where(t => t.name.StartsWith("Wing")).ToList()) wing.SetParent(model.transform, false);
         HPTextControl text = Add<HPTextControl>("HPText", ai);
         text.CreatePosi = text.transform;
@@ -198,9 +191,9 @@ static class Arena
         control.myC_property = property;
         control.myC_AttackControl = attack;
         property.hptextC = text;
-        attack.DamageEffect = Stage.Effect("DamageEffect");
-        attack.BaoJiEffect = Stage.Effect("BaoJi");
-        attack.LevelEffect = Stage.Effect("LevelUp");
+        attack.DamageEffect = Stage.damageEffect;
+        attack.BaoJiEffect = Stage.baoJi;
+        attack.LevelEffect = Stage.levelUp;
         effect.AtAttackParticle = Stage.Effect("AttackEffect");
         effect.myCharacterAnim = body.GetComponent<Animator>();
         effect.myDamageCharacterAnim = damage.GetComponent<Animator>();

@@ -69,9 +69,16 @@ static class Prefabs
         clothes.m_skillPos = Obj("SkillPos", hero).transform;
         clothes.HairModel = Add<SkinnedMeshRenderer>("Hair", hero);
         Add<MeshPrefab>(clothes.HairModel.gameObject).mesh = clothes.HairModel.sharedMesh = new Mesh();
-        ShowWing wings = Add<ShowWing>(hero);
-        for (int i = 1; i <= 4; i++) wings.m_listWing.Add(Obj("Wing" + i, hero, false));
+        Wings(hero);
         return hero;
+    }
+
+    /// <summary>Four hidden wings on a model, shown by its ShowWing.</summary>
+    public static ShowWing Wings(GameObject model)
+    {
+        ShowWing wings = Add<ShowWing>(model);
+        for (int i = 1; i <= 4; i++) wings.m_listWing.Add(Obj("Wing" + i, model, false));
+        return wings;
     }
 
     public static RuntimeAnimatorController HeroController()

@@ -6,8 +6,7 @@ using State = UnityEngine.RuntimeAnimatorController.State;
 /// <summary>The stage scene the map's fight button loads, and the prefabs it spawns.</summary>
 static class Stage
 {
-    static GameObject damageEffect, baoJi, levelUp;
-    public static GameObject hdText;
+    public static GameObject damageEffect, baoJi, levelUp, hdText;
     static GameObject[] drops, attackEffects, skillEffects;
 
     public static void Register()

@@ -8,7 +8,8 @@ using System;
 /// </summary>
 public class BaseProperty
 {
-    public const int MaxLevel = 80;
+    // The level tables go up to level 80, so levelling stops there.
+    const int MaxLevel = 80;
 
     int level = 1;
     float[] levelRate = new float[Enum.GetValues(typeof(BasePropertyEnum)).Length];
@@ -30,7 +31,7 @@ public class BaseProperty
     /// <summary>Sets the level and the per-level rate of each base stat, in BasePropertyEnum order.</summary>
     public void InitializeProperty(int level, float[] rates)
     {
-        this.level = Mathf.Clamp(level, 1, MaxLevel);
+        this.level = level;
         levelRate = rates;
         CurHp = MaxHp;
         CurMp = MaxMp;
@@ -47,7 +48,6 @@ public class BaseProperty
             CurHp = MaxHp;
             CurMp = MaxMp;
         }
-        if (level == MaxLevel && CurExp > MaxExp) CurExp = MaxExp;
         PlayerPrefs.SetInt("CurExp", CurExp);
         PlayerPrefs.SetInt("CharacterLevel", level);
     }

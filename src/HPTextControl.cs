@@ -22,7 +22,8 @@ public class HPTextControl : MonoBehaviour
         }
         else
         {
-            isboss = transform.parent.GetComponent<EnemyProperty>().IsBoss;
+            EnemyProperty enemy = transform.parent.GetComponent<EnemyProperty>();
+            isboss = enemy.IsBoss;
             if (!isboss)
             {
                 GameObject a = Instantiate(HDBarGa, Vector3.zero, Quaternion.identity) as GameObject;
@@ -30,7 +31,7 @@ public class HPTextControl : MonoBehaviour
                 a.transform.parent = CreatePosi;
                 a.name = "Bar";
                 a.transform.localPosition = Vector3.zero;
-                barScript.InitBarName(transform.parent.name, transform.parent.GetComponent<EnemyProperty>().Level);
+                barScript.InitBarName(transform.parent.name, enemy.Level);
                 barScript.LaName.color = nameColor;
             }
         }

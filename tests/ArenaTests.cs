@@ -24,8 +24,6 @@ public class ArenaTests : IDisposable
 
     public void Dispose() { server.Stop(); }
 
-    static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
-
     /// <summary>A save named NAME at LEVEL, in town with the arena panel open.</summary>
     static void Arena(string save, string name, int level)
     {
@@ -47,8 +45,9 @@ public class ArenaTests : IDisposable
         Assert.Equal("Lv.6", Text("ArenaProfile/Level"));
         Assert.Equal("Victory Rate 0.00%      (0/0)", Text("WinRate"));
         Assert.NotNull(Player.Find("ArenaMenu"));
-        string uploaded = server.Handle("ArenaRankings/GetTopPlayersPHP", f => "");
-        Assert.StartsWith("{arena}\nAlice;6;0;" + Init<CharacterProperty>().C_property.MaxHp + ";", uploaded);
+        Do("click RankingTab", "wait 0.5");
+        OtherPlayerData uploaded = Player.Find("RankingGrid/FighterRow(Clone)").GetComponent<ArenaDataPlayer>().m_PlayerData;
+        Assert.Equal(("Alice ", 6, Init<CharacterProperty>().C_property.MaxHp), (uploaded.name, uploaded.lv, uploaded.maxHp));
     }
 
     [Fact]

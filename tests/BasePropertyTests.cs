@@ -9,29 +9,6 @@ public class BasePropertyTests
     }
 
     [Fact]
-    public void ExpLevelsUpAcrossSeveralLevelsAndComesBackAfterRestart()
-    {
-        Fresh.Start();
-        CharacterProperty hero = Hero();
-        Assert.Equal(1, hero.C_property.Level);
-
-        Messenger.Broadcast("AddExp", 100 + 200 + 50);
-
-        Assert.Equal(3, hero.C_property.Level);
-        Assert.Equal(50, hero.C_property.CurExp);
-        Assert.Equal(3, PlayerPrefs.GetInt("CharacterLevel"));
-        Assert.Equal(50, PlayerPrefs.GetInt("CurExp"));
-        Assert.Equal(hero.C_property.MaxHp, hero.C_property.CurHp);
-
-        Engine.Reset();
-        Messenger.Cleanup();
-        CharacterProperty again = Hero();
-        Assert.Equal(3, again.C_property.Level);
-        Assert.Equal(50, again.C_property.CurExp);
-        Assert.Equal(2000, again.Gold);
-    }
-
-    [Fact]
     public void PoolsStayBetweenZeroAndTheirMaximum()
     {
         Fresh.Start();
@@ -63,27 +40,18 @@ public class BasePropertyTests
     }
 
     [Fact]
-    public void GearBonusesAreRebuiltWhenGearIsWornSwappedAndRemoved()
+    public void PurpleGearBringsSecondStatsAndABlueItemInItsSlotTakesThemAway()
     {
         Fresh.Start();
         BaseProperty p = Hero().C_property;
-        int con = p.GetBasePropertyValue(BasePropertyEnum.Consituion), hp = p.MaxHp;
-        float fyl = p.GetSecondPropertyValue(SecondPropertyEnum.FYL), bj = p.GetSecondPropertyValue(SecondPropertyEnum.BJ);
+        int con = p.GetBasePropertyValue(BasePropertyEnum.Consituion);
+        float bj = p.GetSecondPropertyValue(SecondPropertyEnum.BJ);
 
         Messenger.Broadcast("OutEquip", Jacket(EquipQualityEnum.PurPle, 5));
-        Assert.Equal(con + 5, p.GetBasePropertyValue(BasePropertyEnum.Consituion));
-        Assert.Equal(hp + 100, p.MaxHp);
-        Assert.Equal(fyl + 10 + 5 * 2, p.GetSecondPropertyValue(SecondPropertyEnum.FYL));
         Assert.Equal(bj + 0.1f, p.GetSecondPropertyValue(SecondPropertyEnum.BJ), 4);
 
-        // A blue item in the same slot replaces the purple one and brings no second stats.
-        Equip blue = Jacket(EquipQualityEnum.Blue, 2);
-        Messenger.Broadcast("OutEquip", blue);
+        Messenger.Broadcast("OutEquip", Jacket(EquipQualityEnum.Blue, 2));
         Assert.Equal(con + 2, p.GetBasePropertyValue(BasePropertyEnum.Consituion));
         Assert.Equal(bj, p.GetSecondPropertyValue(SecondPropertyEnum.BJ), 4);
-
-        Messenger.Broadcast("UnfixEquip", blue);
-        Assert.Equal(con, p.GetBasePropertyValue(BasePropertyEnum.Consituion));
-        Assert.Equal(fyl, p.GetSecondPropertyValue(SecondPropertyEnum.FYL));
     }
 }

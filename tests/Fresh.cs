@@ -51,6 +51,8 @@ static class Fresh
         if (guide) Do("click ProfileTab", "click ShopTab", "click SkillTab", "click MapTab", "wait 4");
     }
 
+    public static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
+
     public static T Init<T>() { return GameObject.Find("_InitCharacter").GetComponent<T>(); }
 
     /// <summary>Builds an object with the given scripts as a scene would, and runs one frame.</summary>

@@ -5,7 +5,6 @@ using static Fresh;
 
 public class StageTests
 {
-    static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
     static CharacterControl Hero() { return GameObject.Find("CharacterControl").GetComponent<CharacterControl>(); }
     static float HeroX() { return GameObject.Find("CharacterPrefabModel").transform.position.x; }
     static EnemyProperty[] Enemies() { return GameObject.Find("LevelControl").GetComponentsInChildren<EnemyProperty>(); }

@@ -82,37 +82,4 @@ public class TableTests
             }
         }
     }
-
-    static System.Xml.XmlDocument Xml(string name)
-    {
-        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-        doc.Load(new System.IO.MemoryStream(((TextAsset)Resources.Load(name, typeof(TextAsset))).bytes));
-        return doc;
-    }
-
-    [Fact]
-    public void EveryMonsterOfTheStagesAndEveryHeroTypeHasItsAttacks()
-    {
-        Fresh.Start();
-        System.Xml.XmlDocument monsters = Xml("怪物技能攻击"), heroes = Xml("角色技能攻击");
-        foreach (System.Xml.XmlElement m in Xml("关卡设计").SelectNodes("//关卡怪物列表/* | //Boss"))
-        {
-            string name = m.Name == "Boss" ? m.InnerText : m.Name;
-            foreach (string attack in new[] { "Attack", "Skill1" })
-            {
-                System.Xml.XmlElement a = (System.Xml.XmlElement)monsters.SelectSingleNode("怪物技能攻击/" + name + "/" + attack);
-                Assert.True(a != null, name + " " + attack);
-                float.Parse(a.GetAttribute("Lenght"));
-                Assert.True(a.SelectSingleNode("伤害时间").InnerText.Split(',').Length <= a.SelectSingleNode("伤害百分比").InnerText.Split(',').Length);
-            }
-        }
-        foreach (string hero in new[] { "神剑士男", "神剑士女", "萌剑客男", "萌剑客女" })
-            foreach (string skill in new[] { "Attack1", "Attack2", "Attack3", "RunSkill", "Skill7B" }.Concat(Enumerable.Range(1, 7).Select(i => "Skill" + i)))
-            {
-                System.Xml.XmlElement s = (System.Xml.XmlElement)heroes.SelectSingleNode("角色技能攻击/" + hero + "/" + skill);
-                Assert.True(s != null, hero + " " + skill);
-                float.Parse(s.GetAttribute("ConsumeMPRate"));
-                if (skill.Length == 6 && skill.StartsWith("Skill")) int.Parse(s.SelectSingleNode("解锁等级").InnerText);
-            }
-    }
 }

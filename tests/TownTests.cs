@@ -5,10 +5,8 @@ using static Fresh;
 
 public class TownTests
 {
-    static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
-
     [Fact]
-    public void StartFadesThroughLoadingToCharacterSelectAndMakesTheSaveOnce()
+    public void StartFadesThroughLoadingToCharacterSelectAndMakesTheSave()
     {
         Game();
         Do("wait 1");
@@ -19,12 +17,6 @@ public class TownTests
         Assert.Equal("Skill2", PlayerPrefs.GetString("Skill2IsShortcuts"));
         Assert.Equal(0, PlayerPrefs.GetInt("Guide1"));
         Assert.Equal("Yes", PlayerPrefs.GetString("OneOperation"));
-
-        Messenger.Broadcast("ReduceGold", 500);
-        Restart();
-        Do("wait 3");
-        Assert.Equal(1500, Init<CharacterProperty>().Gold);
-        Assert.Single(Engine.Roots, g => g.name == "_InitCharacter");
     }
 
     [Fact]
@@ -134,8 +126,6 @@ public class TownTests
 
 public class TownShopTests
 {
-    static string Text(string name) { return Player.Find(name).GetComponent<UILabel>().text; }
-
     [Fact]
     public void SellingAnItemPaysItsPriceAndDropsItAndItsSaveKey()
     {

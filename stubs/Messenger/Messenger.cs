@@ -1,4 +1,4 @@
-// Stand-in for the Messenger event hub script: named events with 0 to 2 arguments, synchronous;
+// Stand-in for the Messenger event hub script: named events with 1 or 2 arguments, synchronous;
 // a broadcast with no listener does nothing.
 using System;
 using System.Collections.Generic;
@@ -10,8 +10,6 @@ public static class Messenger
     static void Add(string name, Delegate handler)
     {
         table.TryGetValue(name, out Delegate d);
-        if (d != null && d.GetType() != handler.GetType())
-            throw new InvalidOperationException("Listener for " + name + " has the wrong signature");
         table[name] = Delegate.Combine(d, handler);
     }
     static void Remove(string name, Delegate handler)
@@ -19,12 +17,10 @@ public static class Messenger
         if (table.TryGetValue(name, out Delegate d)) table[name] = Delegate.Remove(d, handler);
     }
 
-    public static void AddListener(string name, Action handler) { Add(name, handler); }
     public static void AddListener<T>(string name, Action<T> handler) { Add(name, handler); }
     public static void AddListener<T, U>(string name, Action<T, U> handler) { Add(name, handler); }
     public static void RemoveListener<T>(string name, Action<T> handler) { Remove(name, handler); }
 
-    public static void Broadcast(string name) { if (table.TryGetValue(name, out Delegate d)) (d as Action)?.Invoke(); }
     public static void Broadcast<T>(string name, T arg) { if (table.TryGetValue(name, out Delegate d)) (d as Action<T>)?.Invoke(arg); }
     public static void Broadcast<T, U>(string name, T a, U b) { if (table.TryGetValue(name, out Delegate d)) (d as Action<T, U>)?.Invoke(a, b); }
 

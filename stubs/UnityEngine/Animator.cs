@@ -30,17 +30,11 @@ namespace UnityEngine
     public class AnimatorOverrideController : RuntimeAnimatorController
     {
         readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-        public RuntimeAnimatorController runtimeAnimatorController;
         public AnimatorOverrideController(RuntimeAnimatorController controller)
         {
-            runtimeAnimatorController = controller;
             if (controller != null) { DefaultState = controller.DefaultState; States.AddRange(controller.States); }
         }
-        public AnimationClip this[string name]
-        {
-            get { return clips.TryGetValue(name, out AnimationClip c) ? c : null; }
-            set { clips[name] = value; }
-        }
+        public AnimationClip this[string name] { set { clips[name] = value; } }
     }
 
     public struct AnimatorStateInfo

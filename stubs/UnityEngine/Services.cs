@@ -224,7 +224,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             request = Send(url, form);
         }
         async System.Threading.Tasks.Task<string> Send(string url, WWWForm form)
@@ -240,7 +239,6 @@ namespace UnityEngine
             catch (Exception e) { failure = e.GetBaseException().Message; return ""; }
         }
 
-        public string url { get; }
         internal void Wait() { try { request.Wait(); } catch (AggregateException) { } }
         public bool isDone { get { return request.IsCompleted; } }
         public string text { get { return isDone ? request.Result : ""; } }
