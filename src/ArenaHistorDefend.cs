@@ -12,12 +12,6 @@ public class ArenaHistorDefend : MonoBehaviour
 
 	public string serverKeycode = "YOUR_SERVER_KEYCODE";
 	
-	[Header("DATABASE SETTINGS")]
-	public string serverHS = "localhost";
-	public string serverUN = "account";
-	public string serverPW = "YOUR_DB_PASSWORD";
-	public string serverDB = "account";
-	
 	[Header("DATABASE SQL LINKS")]
 	public string MatchupPHP = "http://localhost/tutorial/index.php";
 	public UIScrollBar m_scroll;
@@ -40,10 +34,6 @@ public class ArenaHistorDefend : MonoBehaviour
 		{
 			WWWForm newRegister = new WWWForm();
 			newRegister.AddField ("serverKeycode", serverKeycode);
-			newRegister.AddField ("serverMainName", serverHS);
-			newRegister.AddField ("serverUsername", serverUN);
-			newRegister.AddField ("serverPassword", serverPW);
-			newRegister.AddField ("serverDatabase", serverDB);
 			return newRegister;
 		}
 	}
@@ -83,7 +73,7 @@ public class ArenaHistorDefend : MonoBehaviour
 
 				}
 			}
-			string datafinal = abccc.Substring(sttmove);
+			string datafinal = abccc.Substring(Math.Min(sttmove, abccc.Length));
 			onlineHighscore = datafinal.Split(";"[0]);
 		}
 		GetTopKillPlayer();

@@ -6,11 +6,6 @@ public class ArenaLoadseverResult : MonoBehaviour
     public string[] onlineHighscore;
     public string idPlayerDeffend;
     public string serverKeycode = "HashCode123";
-	[Header("DATABASE SETTINGS")]
-	public string serverHS = "localhost";
-	public string serverUN = "account";
-	public string serverPW = "1234567890";
-	public string serverDB = "account";
 	
 	[Header("DATABASE SQL LINKS")]
 	public string UploadPointUserPHP = "http://localhost/tutorial/index.php";
@@ -23,10 +18,6 @@ public class ArenaLoadseverResult : MonoBehaviour
             
             WWWForm form = new WWWForm();
             form.AddField("serverKeycode", serverKeycode);
-            form.AddField("serverMainName", serverHS);
-            form.AddField("serverUsername", serverUN);
-            form.AddField("serverPassword", serverPW);
-			form.AddField("serverDatabase", serverDB);
 			
 			return form;
 		}

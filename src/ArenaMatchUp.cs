@@ -15,11 +15,6 @@ public class ArenaMatchUp : MonoBehaviour
     public Color m_colorHide;
     int sttmove;
     public string serverKeycode = "HashCode123";
-    [Header("DATABASE SETTINGS")]
-    public string serverHS = "localhost";
-    public string serverUN = "account";
-    public string serverPW = "1234567890";
-    public string serverDB = "account";
 
     [Header("DATABASE SQL LINKS")]
     public string MatchupPHP = "http://localhost/tutorial/index.php";
@@ -49,10 +44,6 @@ public class ArenaMatchUp : MonoBehaviour
 
             WWWForm form = new WWWForm();
             form.AddField("serverKeycode", serverKeycode);
-            form.AddField("serverMainName", serverHS);
-            form.AddField("serverUsername", serverUN);
-            form.AddField("serverPassword", serverPW);
-            form.AddField("serverDatabase", serverDB);
 
             return form;
         }
@@ -104,7 +95,7 @@ public class ArenaMatchUp : MonoBehaviour
                     sttmove = i + 2;
                 }
             }
-            string sub = s.Substring(sttmove);
+            string sub = s.Substring(Math.Min(sttmove, s.Length));
             onlineHighscore = sub.Split(";"[0]);
             
             

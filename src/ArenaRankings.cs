@@ -12,11 +12,6 @@ public class ArenaRankings : MonoBehaviour
     public UIScrollBar m_scroll;
     int sttmove;
     public string serverKeycode = "HashCode123";
-    [Header("DATABASE SETTINGS")]
-    public string serverHS = "localhost";
-    public string serverUN = "account";
-    public string serverPW = "1234567890";
-    public string serverDB = "account";
 
     [Header("DATABASE SQL LINKS")]
     public string GetTopPlayersPHP = "http://localhost/tutorial/index.php";
@@ -32,10 +27,6 @@ public class ArenaRankings : MonoBehaviour
 
             WWWForm form = new WWWForm();
             form.AddField("serverKeycode", serverKeycode);
-            form.AddField("serverMainName", serverHS);
-            form.AddField("serverUsername", serverUN);
-            form.AddField("serverPassword", serverPW);
-            form.AddField("serverDatabase", serverDB);
 
             return form;
         }
@@ -80,7 +71,7 @@ public class ArenaRankings : MonoBehaviour
                     sttmove = i + 2;
                 }
             }
-            string sub = s.Substring(sttmove);
+            string sub = s.Substring(Math.Min(sttmove, s.Length));
             onlineHighscore = sub.Split(";"[0]);
             Debug.Log(onlineHighscore);
         }

@@ -164,9 +164,9 @@ public class BattleArenaControll : MonoBehaviour
                 int mypoint = PlayerPrefs.GetInt("PointsArena");
                 
                 int otherpoint = ManageSaveData.m_dataPlayerFight.points;
-                if (mypoint > otherpoint)
+                if (otherpoint > mypoint)
                 {
-                    if ((mypoint - otherpoint) <= 50)
+                    if ((otherpoint - mypoint) <= 50)
                     {
                         pointAdd = 10;
                     }
@@ -177,7 +177,7 @@ public class BattleArenaControll : MonoBehaviour
                 }
                 else
                 {
-                    if ((otherpoint - mypoint) <= 50)
+                    if ((mypoint - otherpoint) <= 50)
                     {
                         pointAdd = 15;
                     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
 using System.Text;
+using System.Globalization;
 /// <summary>
 /// 装备加载和保存数据
 /// </summary>
@@ -311,9 +312,9 @@ public class LoadSaveData : MonoBehaviour
         tempJsonDataList = myEquipJson["EquipFixedProperty"];
         myEquip.EquipFixedPropertyName[0] = (string)tempJsonDataList[0]["EquipFixedPropertyName"];
         // Numbers are read back through their JSON text so ints and doubles both parse to float.
-        myEquip.EquipFixedPropertyValue[0] = float.Parse(tempJsonDataList[0]["EquipFixedPropertyValue"].ToJson());
+        myEquip.EquipFixedPropertyValue[0] = float.Parse(tempJsonDataList[0]["EquipFixedPropertyValue"].ToJson(), CultureInfo.InvariantCulture);
         myEquip.EquipFixedPropertyName[1] = (string)tempJsonDataList[1]["EquipFixedPropertyName"];
-        myEquip.EquipFixedPropertyValue[1] = float.Parse(tempJsonDataList[1]["EquipFixedPropertyValue"].ToJson());
+        myEquip.EquipFixedPropertyValue[1] = float.Parse(tempJsonDataList[1]["EquipFixedPropertyValue"].ToJson(), CultureInfo.InvariantCulture);
         //读取附加属性
         tempJsonDataList = myEquipJson["EquipSecondProperty"];
 
@@ -325,7 +326,7 @@ public class LoadSaveData : MonoBehaviour
             for (int i = 0; i < tempJsonDataList.Count; i++)
             {
                 myEquip.EquipSecondPropertyName[i] = (string)tempJsonDataList[i]["EquipSecondPropertyName"];
-                myEquip.EquipSecondPropertyValue[i] = float.Parse(tempJsonDataList[i]["EquipSecondPropertyValue"].ToJson());
+                myEquip.EquipSecondPropertyValue[i] = float.Parse(tempJsonDataList[i]["EquipSecondPropertyValue"].ToJson(), CultureInfo.InvariantCulture);
             }
         }
 

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the PlayerPrefs key names and arena fight state. Awake writes a default only for keys that
-/// are missing, so existing saved values are kept.
+/// are missing, so existing saved values are kept, except SaveFirstTimeIngame: it goes back to 0 at
+/// every start, because the saved gear is worn again before the town's bag sets it to 1.
 /// </summary>
 public class ManageSaveData : MonoBehaviour {
     public const string CountWeaponOrange = "CountWeaponOrange";

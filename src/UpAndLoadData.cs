@@ -73,11 +73,6 @@ public class UpAndLoadData : MonoBehaviour {
 
 	//Database Connection Data
 	public string serverKeycode = "YOUR_SERVER_KEYCODE";
-	[Header ("DATABASE SETTINGS")]
-	public string serverHS = "localhost";
-	public string serverUN = "account";
-	public string serverPW = "YOUR_DB_PASSWORD";
-	public string serverDB = "account";
 	
 	[Header ("DATABASE SQL LINKS")]
 	public string GetDataUserPHP = "http://localhost/tutorial/index.php";              //Used to get all user by their scores
@@ -89,10 +84,6 @@ public class UpAndLoadData : MonoBehaviour {
 		get{
 			WWWForm form = new WWWForm ();
 			form.AddField ("serverKeycode", serverKeycode);
-			form.AddField ("serverMainName", serverHS);                            //pass in our form our host
-			form.AddField ("serverUsername", serverUN);                            //pass in our form our username
-			form.AddField ("serverPassword", serverPW);                              //pass in our form our password
-			form.AddField ("serverDatabase", serverDB);
 			return form;
 		}
 	}
@@ -167,7 +158,10 @@ public class UpAndLoadData : MonoBehaviour {
 		
 		if (database.text == "Success") {                             
 			Debug.Log (" OK");
-		}		
+		} else {
+			m_txtLoadinginfor.text = "Upload failed!";
+			yield break;
+		}
 		
 		m_txtLoadinginfor.text = "Done!...";
 		yield return new WaitForSeconds (0.5f);
@@ -187,6 +181,7 @@ public class UpAndLoadData : MonoBehaviour {
 		
 		if (hs_get.error != null) {                                  //if we get an error turn it into a debug messege to tell as
 			Debug.Log ("There was an error getting the high score: " + hs_get.error);
+			onlineHighscore = new string[0];
 		} else {
 			Debug.Log( hs_get.text); 
 			string sString = hs_get.text;
@@ -199,7 +194,7 @@ public class UpAndLoadData : MonoBehaviour {
 					sttmove = i+2;
 				}
 			}
-			string s1 = sString.Substring (sttmove);
+			string s1 = sString.Substring (System.Math.Min (sttmove, sString.Length));
 			onlineHighscore = s1.Split (';');
 			Debug.Log(onlineHighscore);
 		}
@@ -272,7 +267,7 @@ public class UpAndLoadData : MonoBehaviour {
 					sttmove = i+2;
 				}
 			}
-			string s1 = sString.Substring (sttmove);
+			string s1 = sString.Substring (System.Math.Min (sttmove, sString.Length));
 			onlineHighscore = s1.Split (';');
 			
 			for(int i =0 ;i< onlineHighscore.Length -1; i ++)
@@ -322,7 +317,7 @@ public class UpAndLoadData : MonoBehaviour {
 					move2 = i+2;
 				}
 			}
-			string s1 = sString.Substring (move2);
+			string s1 = sString.Substring (System.Math.Min (move2, sString.Length));
 			onlineHighscore2 = s1.Split (';');
 			
 			for(int i =0 ;i< onlineHighscore2.Length -1; i ++)

@@ -134,14 +134,14 @@ public class ArenaTests : IDisposable
         Assert.Equal("15 ", Text("ArenaProfile/Points"));
         Assert.Equal("Victory Rate 100.00%      (1/1)", Text("WinRate"));
 
-        // A lost fight: a bigger lead loses fewer points.
+        // A lost fight: losing to a far weaker fighter costs the most, as winning against one gives the least.
         server.Handle("ArenaLoadseverResult/UploadPointUserPHP", f => f == "set_iduser" ? PlayerPrefs.GetString("UniqueID") : "100");
         Do("click MapTab", "click ArenaTab", "wait 1", "click MatchupTab", "wait 0.5", "click MatchupGrid/FighterRow(Clone)/Fight", "wait 5");
         GameObject.Find("CharacterControl").GetComponent<CharacterControl>().ReduceHPArena(1000000);
         Do("wait 0.5");
         Assert.NotNull(Player.Find("EndPanel/Lose"));
-        Assert.Equal("95(-5)", Said("PlayerPoints"));
-        Assert.Equal("5(+5)", Said("OtherPoints"));
+        Assert.Equal("80(-20)", Said("PlayerPoints"));
+        Assert.Equal("20(+20)", Said("OtherPoints"));
     }
 
     [Fact]
