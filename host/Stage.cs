@@ -52,7 +52,7 @@ static class Stage
     }
 
     /// <summary>An enemy: the HP text child, then the damage animator child holding the body
-    /// animator (EnemyAttackControl takes the last child's DamageAnimControl).</summary>
+    /// animator.</summary>
     static GameObject Enemy()
     {
         GameObject e = Obj("Enemy");

@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml;
 using System;
+using System.Globalization;
 
 public class AIAttackcontroll : MonoBehaviour {
     public GameObject DamageEffect;
@@ -106,10 +107,10 @@ public class AIAttackcontroll : MonoBehaviour {
                     {
                         // float.Parse throws if the attribute is missing, so every skill entry
                         // must carry Lenght, High and ConsumeMPRate.
-                        Lenght = float.Parse(elem.GetAttribute("Lenght"));
-                        High = float.Parse(elem.GetAttribute("High"));
+                        Lenght = float.Parse(elem.GetAttribute("Lenght"), CultureInfo.InvariantCulture);
+                        High = float.Parse(elem.GetAttribute("High"), CultureInfo.InvariantCulture);
                         DamageAnimName = elem.GetAttribute("Damage");
-                        ConsumeMPRate = float.Parse(elem.GetAttribute("ConsumeMPRate"));
+                        ConsumeMPRate = float.Parse(elem.GetAttribute("ConsumeMPRate"), CultureInfo.InvariantCulture);
                         foreach (XmlElement ele in elem)
                         {
                             if (ele.Name == "伤害时间")
@@ -188,6 +189,7 @@ public class AIAttackcontroll : MonoBehaviour {
                     {
                         Camera.main.GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Sound/角色/BaoJi"));
                         GameObject tempBaoJi = Instantiate(BaoJiEffect, Vector3.zero, Quaternion.identity);
+                        tempBaoJi.transform.parent = CharControl.myDamageAnimControl.transform;
                         tempBaoJi.transform.localPosition = new Vector3(0, 0.2f * OtherAi.transform.localScale.y, 0);
                         tempBaoJi.transform.parent = null;
                     }
@@ -297,7 +299,7 @@ public class AIAttackcontroll : MonoBehaviour {
                 {
                     if (elem.Name == skillName)
                     {
-                        tempConsumeMPRate = float.Parse(elem.GetAttribute("ConsumeMPRate"));
+                        tempConsumeMPRate = float.Parse(elem.GetAttribute("ConsumeMPRate"), CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -365,7 +367,7 @@ public class AIAttackcontroll : MonoBehaviour {
                 {
                     strTemp += createStr[j];
                 }
-                tempIntArr[count] = float.Parse(strTemp);
+                tempIntArr[count] = float.Parse(strTemp, CultureInfo.InvariantCulture);
                 count++;
                 strTemp = string.Empty;
             }

@@ -204,9 +204,10 @@ public class BossHPBarControl : MonoBehaviour
 				OneInBarHPQuantity = 5000;
 				break;
 		}
-		// Replaces the value from the switch. For example, maxHP 10000 at level 2 gives 10000 / 2
-		// * 1.2 - 300 = 5700. A result of 0 or less makes the divisions below fail or misbehave.
-		OneInBarHPQuantity = (int)((float)maxHP/(float)level * 1.2f) - 300;
+		// Replaces the value from the switch when it is above 0. For example, maxHP 10000 at level 2
+		// gives 10000 / 2 * 1.2 - 300 = 5700.
+		int layerHP = (int)((float)maxHP/(float)level * 1.2f) - 300;
+		if (layerHP > 0) OneInBarHPQuantity = layerHP;
 		//显示总量
 		HPLabel.text = "X"+ curHP/OneInBarHPQuantity;
 		//显示当前血量

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System;
 using System.Xml;
+using System.Globalization;
 
 public class CharacterAttackControl : MonoBehaviour
 {
@@ -93,10 +94,10 @@ public class CharacterAttackControl : MonoBehaviour
 						// Only the element whose name matches both the role and the skill sets
 						// these fields; with no match, the values from the previous skill stay in
 						// place.
-						Lenght = float.Parse (xe1.GetAttribute ("Lenght"));
-						High = float.Parse (xe1.GetAttribute ("High"));
+						Lenght = float.Parse (xe1.GetAttribute ("Lenght"), CultureInfo.InvariantCulture);
+						High = float.Parse (xe1.GetAttribute ("High"), CultureInfo.InvariantCulture);
 						DamageAnimName = xe1.GetAttribute ("Damage");
-						ConsumeMPRate = float.Parse (xe1.GetAttribute ("ConsumeMPRate"));
+						ConsumeMPRate = float.Parse (xe1.GetAttribute ("ConsumeMPRate"), CultureInfo.InvariantCulture);
 						//foreach in 获得子节点
 						foreach (XmlElement xe2 in xe1) {
 							if (xe2.Name == "伤害时间") {
@@ -422,7 +423,7 @@ public class CharacterAttackControl : MonoBehaviour
 			if (xe.Name == myRoleName) {
 				foreach (XmlElement xe1 in xe) {
 					if (xe1.Name == (skillName)) {
-						TempConsumeMPRate = float.Parse (xe1.GetAttribute ("ConsumeMPRate"));
+						TempConsumeMPRate = float.Parse (xe1.GetAttribute ("ConsumeMPRate"), CultureInfo.InvariantCulture);
 					}
 				}
 			}
@@ -493,7 +494,7 @@ public class CharacterAttackControl : MonoBehaviour
 				if (i == (createStr.Length - 1)) {
 					Contact += createStr [i];
 				}
-				temp [num] = float.Parse (Contact);
+				temp [num] = float.Parse (Contact, CultureInfo.InvariantCulture);
 				num++;
 				Contact = string.Empty;
 			} else {

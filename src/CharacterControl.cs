@@ -143,7 +143,7 @@ public class CharacterControl : MonoBehaviour
             myC_hdTextControl.UpdateHPBar(myC_property.C_property.CurHpArena, myC_property.C_property.MaxHpArena);
             myC_hdTextControl.UpdateLevelUI(myC_property.C_property.Level);
         }
-        if (m_isArena && myCharacterAnim != null)
+        if (m_isArena && myDamageCharacterAnim != null)
         {
             myDamageCharacterAnim.applyRootMotion = true;
             myC_hdTextControl.UpdateHPBar(myC_property.C_property.CurHpArena, myC_property.C_property.MaxHpArena);
@@ -167,11 +167,11 @@ public class CharacterControl : MonoBehaviour
             return;
         // A potion is used only when its cooldown is over and HP is not full. The potion count is
         // checked first, so an empty stack never starts the cooldown.
-        if (atRevocerHPAndMPCoolingTime[0] <= 0 && myC_property.C_property.CurHp != myC_property.C_property.MaxHp)
+        if (atRevocerHPAndMPCoolingTime[0] <= 0 && (m_isArena ? myC_property.C_property.CurHpArena != myC_property.C_property.MaxHpArena : myC_property.C_property.CurHp != myC_property.C_property.MaxHp))
         {
-            // A potion restores 60% of max HP, truncated. For example, max HP 250 gives 150. The
-            // arena uses the same max HP value for its own HP pool.
-            int hpValue = (int)(myC_property.C_property.MaxHp * 0.6f);
+            // A potion restores 60% of max HP, truncated. For example, max HP 250 gives 150. In the
+            // arena both the check and the amount go by the arena's own HP pool.
+            int hpValue = (int)((m_isArena ? myC_property.C_property.MaxHpArena : myC_property.C_property.MaxHp) * 0.6f);
             if (!m_isArena)
                 AddHP(hpValue);
             else
@@ -561,9 +561,8 @@ public class CharacterControl : MonoBehaviour
 
         Transform targetTransform = null;
        
-        // Distance is measured from this component's transform, which may not be the moved
-        // AtCharacterPrefab.
-        Vector3 currentPosition = transform.position;
+        // Distance is measured from the moved hero model.
+        Vector3 currentPosition = AtCharacterPrefab.transform.position;
      
         if (myC_AttackControl.EnemyList.Count > 0)
         {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 public class EnemyAttackControl : MonoBehaviour
 {
@@ -70,7 +71,7 @@ public class EnemyAttackControl : MonoBehaviour
 		if (this.GetComponent<Animator>() == null) {
 			foreach(Transform tr in this.transform)
 			{
-				myDamageAnimControl = tr.GetComponent<DamageAnimControl>();
+				if (tr.GetComponent<DamageAnimControl>() != null) myDamageAnimControl = tr.GetComponent<DamageAnimControl>();
 				foreach(Transform trr in tr)
 				{
 					if (trr.GetComponent<Animator>() != null) {
@@ -152,14 +153,14 @@ public class EnemyAttackControl : MonoBehaviour
 	{
 		Debug.Log ("Moster die");
 		EnemyCreateControl.EnemtSumNumBer--;
-        // A boss death kills every enemy still tagged EnemyTag and passes the level. Each of those
-        // deaths also lowers the enemy count and grants experience.
+        // A boss death kills every living enemy still tagged EnemyTag and passes the level. Each of
+        // those deaths also lowers the enemy count and grants experience.
         if (this.gameObject.tag == "BossTag")
         {
             GameObject[] ss = GameObject.FindGameObjectsWithTag("EnemyTag");
             foreach (GameObject a in ss)
             {
-                a.GetComponent<EnemyAttackControl>().Death();
+                if (!a.GetComponent<EnemyAI>().Death) a.GetComponent<EnemyAttackControl>().Death();
             }
             myLevelControl.PassLevel();
         }
@@ -203,12 +204,12 @@ public class EnemyAttackControl : MonoBehaviour
 			if (equipnode.Name == this.transform.name) {
 				foreach (XmlElement myequip in equipnode) {
 					if (myequip.Name == skillName) {
-						Lenght = float.Parse (myequip.GetAttribute ("Lenght"));
-						High = float.Parse (myequip.GetAttribute ("High"));
+						Lenght = float.Parse (myequip.GetAttribute ("Lenght"), CultureInfo.InvariantCulture);
+						High = float.Parse (myequip.GetAttribute ("High"), CultureInfo.InvariantCulture);
 						DamageAnimName = myequip.GetAttribute ("Damage");
 						foreach (XmlElement myskill in myequip) {
 							if (myskill.Name== "攻击X位置偏移") {
-								attackPosiOffsetX=float.Parse(myskill.InnerText);	
+								attackPosiOffsetX=float.Parse(myskill.InnerText, CultureInfo.InvariantCulture);	
 							}
 							if (myskill.Name== "伤害时间") {
 								hurtTime =CreateStrReturnIntArray(myskill.InnerText);
@@ -370,7 +371,7 @@ public class EnemyAttackControl : MonoBehaviour
 				if (isLast) {
 					part += createStr[i];
 				}
-				result[index] = float.Parse(part);
+				result[index] = float.Parse(part, CultureInfo.InvariantCulture);
 				index++;
 				part = string.Empty;
 			} else {
@@ -439,22 +440,19 @@ public class EnemyAttackControl : MonoBehaviour
 					}
 					Equip ses = new Equip ();
 					// Orange equipment uses levels that are multiples of 10, so an odd multiple of
-					// 5 is dropped by 5. This lowers equiplevel for every later item in the loop
-					// too: 25 becomes 20.
-					if(myeqp==EquipQualityEnum.Orange &&equiplevel%10!=0)
+					// 5 is dropped by 5 for this item alone: 25 becomes 20, and 5 drops no orange.
+					int itemlevel = equiplevel;
+					if(myeqp==EquipQualityEnum.Orange &&itemlevel%10!=0)
 					{
-						equiplevel-=5;
+						itemlevel-=5;
 					}
 
-					if(equiplevel>0)
+					if(itemlevel>0)
 					{
 
-						ses.InitEquip (mef, equiplevel, myeqp);
+						ses.InitEquip (mef, itemlevel, myeqp);
 						mye3.Add (new Equip());
-						// mye3[i] only matches the item added in this pass while equiplevel stays
-						// above 0; the clamp to at least 5 with the -5 steps keeps it positive
-						// here.
-						mye3[i].AssignEquip (ses);
+						mye3[mye3.Count - 1].AssignEquip (ses);
 					}
 				}
 

@@ -62,7 +62,7 @@ public class EnemyCreateControl : MonoBehaviour {
 	
 	private void InCharacterLevel()
 	{
-		for (int i = 0; i < MaxLevelSize; i++)
+		for (int i = 0; i < IsCreateMonster.Length; i++)
 		{
 			// Wave i spawns when the character's x reaches LimitPosi[i + 1]. AtLevelIndex then
 			// holds the 1-based sub-stage, which CreateEnemy uses.

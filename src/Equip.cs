@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class Equip : MonoBehaviour
 {
@@ -521,16 +522,16 @@ public class Equip : MonoBehaviour
         }
         if (L_value == F_value)
         {
-            return float.Parse(F_value);
+            return float.Parse(F_value, CultureInfo.InvariantCulture);
         }
         if (L_value == F_value)
         {
-            return float.Parse(F_value);
+            return float.Parse(F_value, CultureInfo.InvariantCulture);
         }
         else
         {
             // float.Parse throws if either part is not a number.
-            return Random.Range(float.Parse(L_value), float.Parse(F_value));
+            return Random.Range(float.Parse(L_value, CultureInfo.InvariantCulture), float.Parse(F_value, CultureInfo.InvariantCulture));
         }
     }
 

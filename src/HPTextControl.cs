@@ -15,7 +15,8 @@ public class HPTextControl : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The Arena makes no bar; a boss makes none either, so barScript stays null for both.
+        // The Arena makes no bar; a boss makes none either, so barScript stays null for both and
+        // neither updates one.
         if (Application.loadedLevelName == "Arena")
         {
             m_isArena = true;
@@ -50,7 +51,7 @@ public class HPTextControl : MonoBehaviour
 
     public void UpdateBar(int atValue, int maxValue)
     {
-        if (!isboss)
+        if (!isboss && !m_isArena)
         {
             barScript.UpdateBar(atValue, maxValue);
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Holds the current stage's data read from the bundled stage table. The table loads in Start, so
@@ -103,9 +104,9 @@ public class ScreenDataControl : MonoBehaviour {
 									monster.ModelScale = InScaleStringReturnVector3(tt.GetAttribute("Scale"));
 									monster.Level = int.Parse (tt.GetAttribute("Level"));
 									monster.Name = tt.Name;
-									monster.HPMultiply = float.Parse (tt.GetAttribute("HPMultiply"));
-									monster.ATKMultiply = float.Parse(tt.GetAttribute("ATKMultiply"));
-									monster.DEFMultiply = float.Parse(tt.GetAttribute("DEFMultiply"));
+									monster.HPMultiply = float.Parse (tt.GetAttribute("HPMultiply"), CultureInfo.InvariantCulture);
+									monster.ATKMultiply = float.Parse(tt.GetAttribute("ATKMultiply"), CultureInfo.InvariantCulture);
+									monster.DEFMultiply = float.Parse(tt.GetAttribute("DEFMultiply"), CultureInfo.InvariantCulture);
 									monster.CreateSize = CreateStrReturnIntArray(tt.GetAttribute("CreateSize"));
 
 									AtLevelMonsters.Add(monster);
@@ -119,9 +120,9 @@ public class ScreenDataControl : MonoBehaviour {
 								boss.ModelScale = InScaleStringReturnVector3(BB.GetAttribute("Scale"));
 								boss.Level = int.Parse(BB.GetAttribute("Level"));
 								boss.Name = BB.InnerText;
-								boss.HPMultiply = float.Parse (BB.GetAttribute("HPMultiply"));
-								boss.ATKMultiply = float.Parse(BB.GetAttribute("ATKMultiply"));
-								boss.DEFMultiply = float.Parse(BB.GetAttribute("DEFMultiply"));
+								boss.HPMultiply = float.Parse (BB.GetAttribute("HPMultiply"), CultureInfo.InvariantCulture);
+								boss.ATKMultiply = float.Parse(BB.GetAttribute("ATKMultiply"), CultureInfo.InvariantCulture);
+								boss.DEFMultiply = float.Parse(BB.GetAttribute("DEFMultiply"), CultureInfo.InvariantCulture);
 								boss.CreateSize = CreateStrReturnIntArray(BB.GetAttribute("CreateSize"));
 
 								AtLevelBossMonster = boss;
@@ -353,7 +354,7 @@ public class ScreenDataControl : MonoBehaviour {
 			}
 			str3 += Vstr[index++];
 		}
-		vec = new Vector3(float.Parse(str1),float.Parse(str2),float.Parse(str3));
+		vec = new Vector3(float.Parse(str1, CultureInfo.InvariantCulture),float.Parse(str2, CultureInfo.InvariantCulture),float.Parse(str3, CultureInfo.InvariantCulture));
 
 		return vec;
 	}

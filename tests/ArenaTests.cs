@@ -123,7 +123,13 @@ public class ArenaTests : IDisposable
         Do("wait 8");
         AIProperty other = GameObject.Find("_InitAI(Clone)").GetComponent<AIProperty>();
         Assert.True(other.curHp < other.MaxHp);
-        Assert.True(Init<CharacterProperty>().C_property.CurHpArena < Init<CharacterProperty>().C_property.MaxHpArena);
+        BaseProperty hero = Init<CharacterProperty>().C_property;
+        Assert.True(hero.CurHpArena < hero.MaxHpArena);
+        // A potion heals the arena pool by 60% of its maximum while the stage HP is full.
+        Init<CharacterKnapsack>().SetProp(PropEnum.HPPotion, 1);
+        int before = hero.CurHpArena;
+        Do("click HPPotion");
+        Assert.Equal(Math.Min(before + (int)(hero.MaxHpArena * 0.6f), hero.MaxHpArena), hero.CurHpArena);
 
         KillTheOtherFighter();
         Do("wait 0.5");

@@ -51,7 +51,11 @@ public class StageTests
     [Fact]
     public void JoystickRunsTheHeroAndTheEdgeOpensWaveByWave()
     {
-        ToStage();
+        // On a device whose decimal mark is a comma the stage table still reads 1.2 as 1.2.
+        Game();
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        ToTown();
+        Do("click MapTab", "click Chapter1", "click Stage1", "click Fight", "wait 0.5");
         Do("touch 340 160", "wait 1");
         Assert.InRange(HeroX(), 0.5f, 1.5f);
         Assert.InRange(GameObject.Find("MoveCamera").transform.position.x, HeroX() - 0.05f, HeroX());
@@ -65,6 +69,7 @@ public class StageTests
         Assert.Equal(Color.white, Enemies()[0].GetComponentInChildren<HPBarUI>().LaName.color);
         Assert.Equal("1.Small ghost", Enemies()[3].GetComponentInChildren<HPBarUI>().LaName.text);
         Assert.Equal(Color.green, Enemies()[3].GetComponentInChildren<HPBarUI>().LaName.color);
+        Assert.Equal((int)(52.5f * 1.2f), Enemies()[3].MaxHp);
         Do("untouch", "touch 40 170", "wait 0.5", "untouch");
         Assert.Equal(270, GameObject.Find("CharacterPrefabModel").transform.eulerAngles.y, 1);
 
@@ -161,6 +166,9 @@ public class StageTests
         Assert.Equal("X4", Text("BossHPUI/Show/Bars"));
         boss.GetComponent<EnemyProperty>().ReduceHp(300);
         Assert.Equal(132f / 204, Player.Find("BossHPUI/Show/HPBar").GetComponent<UIProgressBar>().value, 3);
+        // A level-1 boss at its plain HP keeps the level's layer size of 500.
+        Player.Find("BossHPUI").GetComponent<BossHPBarControl>().InitBoosBar(52, 52, boss.name, 1);
+        Assert.Equal(52f / 500, Player.Find("BossHPUI/Show/HPBar").GetComponent<UIProgressBar>().value, 3);
     }
 
     [Fact]
@@ -224,7 +232,10 @@ public class StageTests
         Do("click Resume");
         Assert.Equal(1, Time.timeScale);
 
+        // An escort killed just before the boss is not killed a second time with it.
+        Enemies().First(e => !e.IsBoss).ReduceHp(100000);
         GameObject.FindGameObjectsWithTag("BossTag").Single().GetComponent<EnemyProperty>().ReduceHp(100000);
+        Assert.Equal(0, EnemyCreateControl.EnemtSumNumBer);
         Assert.Equal(1, PlayerPrefs.GetInt("PassLittleLevel"));
         Assert.DoesNotContain(Enemies(), e => !e.GetComponent<EnemyAI>().Death);
         Do("wait 4");
