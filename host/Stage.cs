@@ -81,6 +81,7 @@ static class Stage
         turn.ve = VecEnum.Y;
         turn.myCompare = BigOrSmallEnum.Big;
         turn.HideTarget = new[] { spawnGlow.transform };
+        turn.ShowTarget = new Transform[0];
 
         HPTextControl text = Add<HPTextControl>("HPText", e);
         text.CreatePosi = text.transform;

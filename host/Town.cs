@@ -167,7 +167,6 @@ static class Town
         for (int i = 0; i < 7; i++)
         {
             UIButton b = Add<UIButton>(s.SkillGa[i].gameObject);
-            b.onClick.Add(Show(s.MenuGa));
             b.onClick.Add(Call(s, "OnClickSkill" + (i + 1)));
         }
         s.SkillOuterGlow = Many(7, i => Obj("Glow" + (i + 1), s.SkillGa[i].gameObject, false));

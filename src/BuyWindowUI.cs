@@ -69,15 +69,14 @@ public class BuyWindowUI : MonoBehaviour
 	
 		Messenger.Broadcast<int>("ReduceGold",myPrice);
 		EquipTypeEnum myEquipType = buyEquip.EquipType;
+		// The bag and its UI are filled from the shop item while it still stands.
+		int index = myKnapsack.AddEquip(buyEquip);
+		buyEquip.EquipID = index;
+		myKnapsackGoods.CreateKnapsackEquipItem(buyEquip);
 		// The shop item is destroyed right away so that the shop can build a replacement of the
 		// same type.
 		DestroyImmediate(buyEquip.gameObject);
 		myShopGoods.CreateShopEquipItem(myEquipType);
-		// buyEquip still points to the destroyed component here, and the bag and its UI are filled
-		// from that reference.
-		int index = myKnapsack.AddEquip(buyEquip);
-		buyEquip.EquipID = index;
-		myKnapsackGoods.CreateKnapsackEquipItem(buyEquip);
 	}
 	
 	/// <summary>

@@ -23,13 +23,12 @@ public class CharacterProperty:MonoBehaviour
         get { return gold;}
         set
         {
-            // The value is clamped at zero, but PlayerPrefs stores the unclamped value, so a
-            // negative amount is saved as negative and read back as negative.
+            // The value is clamped at zero, and PlayerPrefs stores the clamped value.
             gold = value;if (gold < 0) { gold = 0; }
             // The gold display is only updated by broadcast while the GamePrepare scene is loaded.
             if (Application.loadedLevelName == "GamePrepare")
                Messenger.Broadcast("UpdateCharacterGold", gold);
-            PlayerPrefs.SetInt("CharacterGold", value);
+            PlayerPrefs.SetInt("CharacterGold", gold);
         }
     }
     

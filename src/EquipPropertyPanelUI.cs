@@ -77,7 +77,6 @@ public class EquipPropertyPanelUI : MonoBehaviour
 			myColor=new Color(1f,0f,0f);
 			break;
 		}
-		gameObject.transform.localPosition = new Vector3 (0,0,0);
 
         EquipName.text = ConvertNameItem.Instance.ConverAll(myEquip.EquipName);//装备名字
 		EquipName.color = myColor;

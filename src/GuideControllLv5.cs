@@ -48,9 +48,9 @@ public class GuideControllLv5 : MonoBehaviour
 
 	public UISprite PosWeapon()
 	{
-       // GetComponents reads Equip components on the grid object itself, not on its children. An
-       // empty result is an empty array, so the loop simply finds nothing and null is returned.
-       var listequip = m_girdWeapon.GetComponents<Equip>();
+       // Reads the Equip components of the grid's items. An empty result is an empty array, so
+       // the loop simply finds nothing and null is returned.
+       var listequip = m_girdWeapon.GetComponentsInChildren<Equip>();
 		if(listequip != null)
 		{
 			foreach( var item in listequip)
@@ -251,9 +251,9 @@ public class GuideControllLv5 : MonoBehaviour
 		m_profile.SetActive(false);
 		Arenagroup.SetActive(true);
 		StartCoroutine(waioff());
-       // Indexes m_listStep with step without the bounds check above, so step must still be inside
-       // the list here.
-       this.transform.position = m_listStep[step].target.transform.position;
+       // The hand goes to the current step's target while there is one.
+       if (step < m_listStep.Count && m_listStep[step].target != null)
+           this.transform.position = m_listStep[step].target.transform.position;
 		
 	}
 	public void SHowNextTartget()

@@ -233,6 +233,7 @@ public class MapControlUI : MonoBehaviour
 					// Resets the tint left behind by the newest-chapter branch, because the same
 					// icon objects are reused across chapters.
 					CombatIconOn[i].GetComponent<UISprite>().color = new Color(1f,1f,1f);
+					CombatIconOn[i].GetComponent<UIButton>().defaultColor = new Color(1f,1f,1f);
 					CombatIconOn[i].SetActive(true);
 				}	
 				else

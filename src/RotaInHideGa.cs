@@ -67,7 +67,7 @@ public class RotaInHideGa : MonoBehaviour {
 					ShowTarget[i].gameObject.SetActive(true);	
 				}
 			}
-			
+		}
 		
 		
 			if(Target.eulerAngles.y>=rotaAngle&&myCompare==BigOrSmallEnum.Big&&ve ==VecEnum.Y)
@@ -120,6 +120,5 @@ public class RotaInHideGa : MonoBehaviour {
 					ShowTarget[i].gameObject.SetActive(true);	
 				}			
 			}
-		}
 	}
 }

@@ -38,11 +38,11 @@ public class RotationCar : MonoBehaviour
             {
                 if (fTouch.x - eTouch.x > 0)
                 {
-                    m_Rotation.transform.Rotate(new Vector3(0, m_Rotation.transform.rotation.y + m_valueadd, 0));
+                    m_Rotation.transform.Rotate(new Vector3(0, m_valueadd, 0));
                 }
                 if (fTouch.x - eTouch.x < 0)
                 {
-                    m_Rotation.transform.Rotate(new Vector3(0, m_Rotation.transform.rotation.y - m_valueadd, 0));
+                    m_Rotation.transform.Rotate(new Vector3(0, -m_valueadd, 0));
                 }
             }
         }

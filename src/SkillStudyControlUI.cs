@@ -145,6 +145,7 @@ public class SkillStudyControlUI : MonoBehaviour {
 			ShortcutsButton.SetActive (true);
 		}
 		IsLearnSkillTab.SetActive (PlayerPrefs.GetString (myOnClickSkill.ToString (), string.Empty) == "Yes" ? true : false);
+		MenuGa.SetActive (true);
 		MenuGa.transform.position = myT;
 		SkillGa [(int)myOnClickSkill].depth = 15;
 		SkillOuterGlow [(int)myOnClickSkill].SetActive (true);

@@ -70,6 +70,8 @@ public class StageTests
         Assert.Equal("1.Small ghost", Enemies()[3].GetComponentInChildren<HPBarUI>().LaName.text);
         Assert.Equal(Color.green, Enemies()[3].GetComponentInChildren<HPBarUI>().LaName.color);
         Assert.Equal((int)(52.5f * 1.2f), Enemies()[3].MaxHp);
+        // Turned past 40° on Y, an enemy hides its spawn glow.
+        Assert.False(Enemies()[0].transform.Find("SpawnGlow").gameObject.activeSelf);
         Do("untouch", "touch 40 170", "wait 0.5", "untouch");
         Assert.Equal(270, GameObject.Find("CharacterPrefabModel").transform.eulerAngles.y, 1);
 

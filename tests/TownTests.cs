@@ -33,6 +33,9 @@ public class TownTests
         Assert.Equal("Drag turns CameraPivot to 0°\n", Do("show Drag"));
         Do("touch 700 300", "touch 600 300", "wait 0.1", "untouch");
         Assert.NotEqual("Drag turns CameraPivot to 0°\n", Do("show Drag"));
+        // The same drag the other way turns it back by as much.
+        Do("touch 600 300", "touch 700 300", "wait 0.1", "untouch");
+        Assert.Equal(0, System.Math.IEEERemainder(GameObject.Find("CameraPivot").transform.eulerAngles.y, 360), 2);
 
         Do("type Name Alice", "click Rename");
         Assert.Equal("Alice", Player.Find("PlayerName").GetComponent<UILabel>().text);
@@ -110,7 +113,10 @@ public class TownTests
         Messenger.Broadcast("AddExp", 1000);
         BaseProperty hero = Init<CharacterProperty>().C_property;
         float bare = hero.GetSecondPropertyValue(SecondPropertyEnum.GJL);
-        Do("click WeaponGrid/Goods_X(Clone)", "click EquipButton");
+        Do("click WeaponGrid/Goods_X(Clone)");
+        // The stats panel opens beside the item, not on it.
+        Assert.True(Player.Find("Equip_Property_Panel").transform.position.x > Player.Find("WeaponGrid/Goods_X(Clone)").transform.position.x);
+        Do("click EquipButton");
         Equip worn = Init<CharacterProperty>().GetEquip(EquipTypeEnum.Weapon);
         Assert.True(worn.IsFitOut);
         Assert.Equal(bare + worn.EquipFixedPropertyValue[1] + 3 * (int)worn.EquipFixedPropertyValue[0], hero.GetSecondPropertyValue(SecondPropertyEnum.GJL), 3);
