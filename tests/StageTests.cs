@@ -9,9 +9,11 @@ public class StageTests
     static float HeroX() { return GameObject.Find("CharacterPrefabModel").transform.position.x; }
     static EnemyProperty[] Enemies() { return GameObject.Find("LevelControl").GetComponentsInChildren<EnemyProperty>(); }
 
-    static void ToStage()
+    /// <summary>Into stage 1-1, on a device with the given culture when one is named.</summary>
+    static void ToStage(string culture = null)
     {
         Game();
+        if (culture != null) System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(culture);
         ToTown();
         Do("click MapTab", "click Chapter1", "click Stage1", "click Fight", "wait 0.5");
     }
@@ -52,10 +54,7 @@ public class StageTests
     public void JoystickRunsTheHeroAndTheEdgeOpensWaveByWave()
     {
         // On a device whose decimal mark is a comma the stage table still reads 1.2 as 1.2.
-        Game();
-        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-        ToTown();
-        Do("click MapTab", "click Chapter1", "click Stage1", "click Fight", "wait 0.5");
+        ToStage("de-DE");
         Do("touch 340 160", "wait 1");
         Assert.InRange(HeroX(), 0.5f, 1.5f);
         Assert.InRange(GameObject.Find("MoveCamera").transform.position.x, HeroX() - 0.05f, HeroX());
