@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Enemy bar with a trailing back bar that slides down after a hit, showing how much was lost.
@@ -9,7 +8,6 @@ public class HPBarUI : MonoBehaviour
     public UIProgressBar bar;
     public UIProgressBar barBack;
     public UILabel LaName;
-    static Dictionary<string, int> es;
 
 
     public float BarBackReduceSpeed = 0.1f;

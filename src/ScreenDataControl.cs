@@ -33,7 +33,6 @@ public class ScreenDataControl : MonoBehaviour {
 	private const int maxPassBigLevelSize = 7;
 	private const int maxPassLittleLevel = 9;
 
-	private static Dictionary<string,int> er;
 		
 	string filepath;
 
