@@ -24,9 +24,9 @@ public class AICreateWeapon : MonoBehaviour
 		}
 		WeaponModel = Instantiate(ga,Vector3.zero,Quaternion.identity) as GameObject;
 		WeaponModel.transform.parent = WeaponPosi.transform;
-		WeaponModel.transform.localPosition = new Vector3(-0.0363f,(float)0.0075,(float)-0.0073);
-		WeaponModel.transform.localRotation = Quaternion.Euler(new Vector3((float)48.12383,(float)-92.34637,(float)94.82011));
-		WeaponModel.transform.localScale = new Vector3((float)0.32,(float)0.48,(float)0.32);
+		WeaponModel.transform.localPosition = new Vector3(-0.0363f,0.0075f,-0.0073f);
+		WeaponModel.transform.localRotation = Quaternion.Euler(new Vector3(48.12383f,-92.34637f,94.82011f));
+		WeaponModel.transform.localScale = new Vector3(0.32f,0.48f,0.32f);
 	}
 
 	public void UpdateWeaponModel(int LV,int weaponOrange)

@@ -125,7 +125,7 @@ public class CharacterAttackControl : MonoBehaviour
 		if (mySound != null)
 			Camera.main.GetComponent<AudioSource> ().PlayOneShot (mySound);
 		//计算技能攻击的量
-		int DamageHPNum=(int)(myControl.myC_property.C_property.Level*3+5);
+		int DamageHPNum=myControl.myC_property.C_property.Level*3+5;
 		// The MP cost is the level-based base times the skill's rate; e.g. level 10 gives 10*3+5 =
 		// 35, and a rate of 0.4 takes (int)14 MP.
 		myControl.ReduceMP((int)(DamageHPNum*ConsumeMPRate));
@@ -429,7 +429,7 @@ public class CharacterAttackControl : MonoBehaviour
 			}
 		}
 
-		int DamageHPNum = (int)(myControl.myC_property.C_property.Level * 3 + 5);
+		int DamageHPNum = myControl.myC_property.C_property.Level * 3 + 5;
 		// The skill is allowed when the cost does not exceed current MP; the cost is level*3+5
 		// times the skill's rate. An unmatched skill gives a rate of 0 and so always passes.
 		if ((myCharacterProperty.C_property.CurMp - ((int)(DamageHPNum * TempConsumeMPRate))) < 0) {

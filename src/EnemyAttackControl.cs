@@ -323,7 +323,7 @@ public class EnemyAttackControl : MonoBehaviour
 				// The damage percent is indexed by hurtIndex, so the percent list needs at least
 				// as many entries as the damage times, or the later hits throw. The same holds for
 				// the hit stay times used above.
-				HurtValue=(int)((float)HurtValue*hurtPercent[hurtIndex]);;
+				HurtValue=(int)(HurtValue*hurtPercent[hurtIndex]);
 
 				float ActiveTime1=0;
 				float ActiveTime2=0;
@@ -482,7 +482,7 @@ public class EnemyAttackControl : MonoBehaviour
 			RandomResult = Random.Range(1,101);
 			int realevelddd = System.Math.Abs(myEnemyProperty.Level-myControl.myC_property.C_property.Level);
 			int judgelevel=0;
-			judgelevel = (int)25;
+			judgelevel = 25;
 			// A 25% chance for a boss to drop the ticket.
 			if(RandomResult>=1&&RandomResult<=judgelevel)
 			{
@@ -737,7 +737,7 @@ public class EnemyAttackControl : MonoBehaviour
 		if(aa<=MZ)
 		{
 			
-			re.reduceHP=(int)((float)baseReduceHP*1.2f);
+			re.reduceHP=(int)(baseReduceHP*1.2f);
 			re.color=new Color(1,0.4f,0);
 			re.effectName="Hit";
 			return re;

@@ -109,7 +109,7 @@ public class EnemyProperty : MonoBehaviour {
 	public void ReduceHp(int value)
 	{
 		// Negative input counts as damage by its size. Zero becomes a random 0 to 9.
-		value = (int)Mathf.Abs (value);
+		value = Mathf.Abs (value);
 		if (value <= 0) {
 			value = Random.Range(0,10);
 		}

@@ -292,7 +292,7 @@ public class Equip : MonoBehaviour
                 }
                 P_value = TweenMaxMinProperty(ExcelRead.ReadExcel(k, FixedIndexY));
                 EquipSecondPropertyName[i] = P_name;
-                EquipSecondPropertyValue[i] = P_value; ;
+                EquipSecondPropertyValue[i] = P_value;
             }
         }
 
