@@ -524,10 +524,6 @@ public class Equip : MonoBehaviour
         {
             return float.Parse(F_value, CultureInfo.InvariantCulture);
         }
-        if (L_value == F_value)
-        {
-            return float.Parse(F_value, CultureInfo.InvariantCulture);
-        }
         else
         {
             // float.Parse throws if either part is not a number.
