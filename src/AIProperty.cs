@@ -18,7 +18,6 @@ public class AIProperty : MonoBehaviour
 	public AIUIHealth myC_hdTextControl;
 	public HPTextControl hptextC;
 
-	[HideInInspector]
 	void Start()
 	{
 		maxHp = ManageSaveData.m_dataPlayerFight.maxHp+10000;

@@ -97,7 +97,7 @@ public class AIcontroller : MonoBehaviour {
 
         // Without an Animator on this object, the damage animator comes from a child holding
         // DamageAnimControl. The body animator comes from a grandchild; the last match found wins.
-        if (base.GetComponent<Animator>() == null)
+        if (GetComponent<Animator>() == null)
         {
             foreach (Transform chil in AtCharacterPrefab.transform)
             {
@@ -117,7 +117,7 @@ public class AIcontroller : MonoBehaviour {
         }
         else
         {
-            myCharacterAnim = base.GetComponent<Animator>();
+            myCharacterAnim = GetComponent<Animator>();
         }
 
         animControl();
