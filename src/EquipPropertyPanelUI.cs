@@ -30,7 +30,7 @@ public class EquipPropertyPanelUI : MonoBehaviour
     public Transform myUIRoot;
     private Equip AtEquip;//在面板上显示属性的Equip;
 
-    private EquipFitOutUI myFutIytUI;
+    private EquipFitOutUI myFitOutUI;
     private CharacterProperty myProperty;
     private CharacterKnapsack myKnapsack;
 
@@ -41,7 +41,7 @@ public class EquipPropertyPanelUI : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        myFutIytUI = GameObject.Find("ControlScript").GetComponent<EquipFitOutUI>();
+        myFitOutUI = GameObject.Find("ControlScript").GetComponent<EquipFitOutUI>();
         myProperty = GameObject.Find("_InitCharacter").GetComponent<CharacterProperty>();
         myKnapsack=GameObject.Find("_InitCharacter").GetComponent<CharacterKnapsack>();
         m_Clore = GameObject.Find("_InitCharacter").GetComponent<CharacterReClothes>();
@@ -195,7 +195,7 @@ public class EquipPropertyPanelUI : MonoBehaviour
 			else{
 				//播放穿装备音效
 				Camera.main.GetComponent<AudioSource>().PlayOneShot(EquipPutAudio);
-				myFutIytUI.EquipFitOut (AtEquip);
+				myFitOutUI.EquipFitOut (AtEquip);
 				myKnapsack.GetEquipItem(myequip.EquipType,myequip.EquipID).IsFitOut=true;
 				myProperty.CheckItemsOrange();
 				m_wingshow.ShowWingEquipItems();
@@ -205,7 +205,7 @@ public class EquipPropertyPanelUI : MonoBehaviour
 		else{
 			//播放脱装备音效
 			Camera.main.GetComponent<AudioSource>().PlayOneShot(EquipOutAudio);
-			myFutIytUI.EquipUnloadOut (AtEquip);
+			myFitOutUI.EquipUnloadOut (AtEquip);
 			myProperty.CheckItemsOrange();
 			m_wingshow.ShowWingEquipItems();
         }

@@ -15,14 +15,14 @@ public class KnapsackGoodsCreate : MonoBehaviour {
 	public GameObject[] PropGa=new GameObject[System.Enum.GetValues(typeof(PropEnum)).Length];
 	public UILabel[] PropLa=new UILabel[System.Enum.GetValues(typeof(PropEnum)).Length];
 	
-	private EquipFitOutUI myFutIytUI;
+	private EquipFitOutUI myFitOutUI;
 	private CharacterKnapsack myKnapsack;
 
     // Use this for initialization
     void Start()
     {
         myKnapsack = GameObject.Find("_InitCharacter").GetComponent<CharacterKnapsack>();
-        myFutIytUI = GameObject.Find("ControlScript").GetComponent<EquipFitOutUI>();
+        myFitOutUI = GameObject.Find("ControlScript").GetComponent<EquipFitOutUI>();
         UpdatePropUI();
         UpdateKnapsackEquipUI();
         // Marks that the game has been entered once, and saves straight away.
@@ -107,7 +107,7 @@ public class KnapsackGoodsCreate : MonoBehaviour {
 				// copy of each item.
 				if (myeqipList[j].IsFitOut)
                 {
-					myFutIytUI.EquipFitOut (go.GetComponent<Equip>());
+					myFitOutUI.EquipFitOut (go.GetComponent<Equip>());
                 }
             }
         }
