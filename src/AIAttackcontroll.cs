@@ -115,15 +115,15 @@ public class AIAttackcontroll : MonoBehaviour {
                         {
                             if (ele.Name == "伤害时间")
                             {
-                                hurtTime = CreateStrReturnIntArray(ele.InnerText);
+                                hurtTime = CreateStrReturnFloatArray(ele.InnerText);
                             }
                             if (ele.Name == "伤害百分比")
                             {
-                                hurtPercent = CreateStrReturnIntArray(ele.InnerText);
+                                hurtPercent = CreateStrReturnFloatArray(ele.InnerText);
                             }
                             if (ele.Name == "击打停留时间")
                             {
-                                hurtWallTime = CreateStrReturnIntArray(ele.InnerText);
+                                hurtWallTime = CreateStrReturnFloatArray(ele.InnerText);
                             }
                         }
                         // Starts the countdown to the first hit. Throws if the skill entry has no
@@ -345,7 +345,7 @@ public class AIAttackcontroll : MonoBehaviour {
     /// Splits on commas into floats: "0.2,0.5,0.8" gives three values. An empty string gives a
     /// single 0. float.Parse throws on a non-numeric token.
     /// </summary>
-    private float[] CreateStrReturnIntArray(string createStr)
+    private float[] CreateStrReturnFloatArray(string createStr)
     {
         int count = 0;
         for (int j = 0; j < createStr.Length; j++)
@@ -355,7 +355,7 @@ public class AIAttackcontroll : MonoBehaviour {
                 count++;
             }
         }
-        float[] tempIntArr = new float[count + 1];
+        float[] tempFloatArr = new float[count + 1];
         string strTemp = string.Empty;
         count = 0;
         for (int j = 0; j < createStr.Length; j++)
@@ -367,7 +367,7 @@ public class AIAttackcontroll : MonoBehaviour {
                 {
                     strTemp += createStr[j];
                 }
-                tempIntArr[count] = float.Parse(strTemp, CultureInfo.InvariantCulture);
+                tempFloatArr[count] = float.Parse(strTemp, CultureInfo.InvariantCulture);
                 count++;
                 strTemp = string.Empty;
             }
@@ -377,7 +377,7 @@ public class AIAttackcontroll : MonoBehaviour {
             }
         }
 
-        return tempIntArr;
+        return tempFloatArr;
     }
     void UpdateHurtEnemy(Vector3 selfVec, string skillName)
     {

@@ -101,13 +101,13 @@ public class CharacterAttackControl : MonoBehaviour
 						//foreach in 获得子节点
 						foreach (XmlElement xe2 in xe1) {
 							if (xe2.Name == "伤害时间") {
-								hurtTime = CreateStrReturnIntArray (xe2.InnerText);
+								hurtTime = CreateStrReturnFloatArray (xe2.InnerText);
 							}
 							if (xe2.Name == "伤害百分比") {
-								hurtPercent = CreateStrReturnIntArray (xe2.InnerText);
+								hurtPercent = CreateStrReturnFloatArray (xe2.InnerText);
 							}
 							if (xe2.Name == "击打停留时间") {
-								hurtWallTime = CreateStrReturnIntArray (xe2.InnerText);
+								hurtWallTime = CreateStrReturnFloatArray (xe2.InnerText);
 							}
 						}
 						// Only the first damage delay is armed here; hurtIndex starts at 0, so
@@ -477,7 +477,7 @@ public class CharacterAttackControl : MonoBehaviour
 	/// added to the final field. An empty string gives one slot that is never filled, so it stays
 	/// 0.
 	/// </summary>
-	private float[] CreateStrReturnIntArray (string createStr)
+	private float[] CreateStrReturnFloatArray (string createStr)
 	{
 		int num = 0;
 		for (int i = 0; i < createStr.Length; i++) {

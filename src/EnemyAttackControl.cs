@@ -212,13 +212,13 @@ public class EnemyAttackControl : MonoBehaviour
 								attackPosiOffsetX=float.Parse(myskill.InnerText, CultureInfo.InvariantCulture);	
 							}
 							if (myskill.Name== "伤害时间") {
-								hurtTime =CreateStrReturnIntArray(myskill.InnerText);
+								hurtTime =CreateStrReturnFloatArray(myskill.InnerText);
 							}
 							if (myskill.Name== "伤害百分比") {
-								hurtPercent =CreateStrReturnIntArray(myskill.InnerText);
+								hurtPercent =CreateStrReturnFloatArray(myskill.InnerText);
 							}
 							if (myskill.Name== "击打停留时间") {
-								hurtWallTime =CreateStrReturnIntArray(myskill.InnerText);
+								hurtWallTime =CreateStrReturnFloatArray(myskill.InnerText);
 							}
 						}
 						// Requires the skill entry to contain at least one damage time, otherwise
@@ -352,7 +352,7 @@ public class EnemyAttackControl : MonoBehaviour
 		}
 	}
 	//把逗号分隔的字符串转换为数组
-	private float[] CreateStrReturnIntArray(string createStr)
+	private float[] CreateStrReturnFloatArray(string createStr)
 	{
 		int count = 0;
 		for (int i = 0; i < createStr.Length; i++) {
