@@ -325,20 +325,20 @@ public class EnemyAttackControl : MonoBehaviour
 				// the hit stay times used above.
 				HurtValue=(int)(HurtValue*hurtPercent[hurtIndex]);
 
-				float ActiveTime1=0;
-				float ActiveTime2=0;
+				float BJ=0;
+				float MZ=0;
 
-				float DefenseTime3=myControl.myC_property.C_property.GetSecondPropertyValue(SecondPropertyEnum.HB);
+				float HB=myControl.myC_property.C_property.GetSecondPropertyValue(SecondPropertyEnum.HB);
 
-				ReduceHPStruct reString = new ReduceHPStruct ();
+				ReduceHPStruct reduceHpStruct = new ReduceHPStruct ();
 				//伤害实施
-				reString = numerationTwicReduceHP(HurtValue,ActiveTime1,ActiveTime2,DefenseTime3);
-				if(reString.reduceHP>0)
+				reduceHpStruct = numerationTwicReduceHP(HurtValue,BJ,MZ,HB);
+				if(reduceHpStruct.reduceHP>0)
 				{
-					myControl.ReduceHP (reString.reduceHP);
+					myControl.ReduceHP (reduceHpStruct.reduceHP);
 					myCharacterAttackControl.PlayerDamageEffect ();
 				}
-				myControl.myC_hdTextControl.InstanceText (reString.effectName+(reString.reduceHP==0?string.Empty:"-"+reString.reduceHP.ToString()),reString.color);
+				myControl.myC_hdTextControl.InstanceText (reduceHpStruct.effectName+(reduceHpStruct.reduceHP==0?string.Empty:"-"+reduceHpStruct.reduceHP.ToString()),reduceHpStruct.color);
 			}
 			hurtIndex++;
 			// After the last hit the skill state is cleared. An empty time array makes Update skip
@@ -480,7 +480,6 @@ public class EnemyAttackControl : MonoBehaviour
 				}
 			}
 			RandomResult = Random.Range(1,101);
-			int realevelddd = System.Math.Abs(myEnemyProperty.Level-myControl.myC_property.C_property.Level);
 			int judgelevel=0;
 			judgelevel = 25;
 			// A 25% chance for a boss to drop the ticket.
