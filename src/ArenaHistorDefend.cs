@@ -63,17 +63,17 @@ public class ArenaHistorDefend : MonoBehaviour
 			Debug.Log ("There was an error getting the high score: " + downloadMatchupData.error);
 		} else {
 			Debug.Log(downloadMatchupData.text);
-			string abccc = downloadMatchupData.text;
-			Debug.Log(abccc);
-			for(int i =0; i< abccc.Length;i++)
+			string s = downloadMatchupData.text;
+			Debug.Log(s);
+			for(int i =0; i< s.Length;i++)
 			{
-				if(abccc[i].ToString() == "}")
+				if(s[i].ToString() == "}")
 				{
 					sttmove = i+2;
 
 				}
 			}
-			string datafinal = abccc.Substring(Math.Min(sttmove, abccc.Length));
+			string datafinal = s.Substring(Math.Min(sttmove, s.Length));
 			onlineHighscore = datafinal.Split(";"[0]);
 		}
 		GetTopKillPlayer();
@@ -89,7 +89,7 @@ public class ArenaHistorDefend : MonoBehaviour
 		for(int i = 0; i < onlineHighscore.Length-1; i++)
 		{
 			GameObject obj = NGUITools.AddChild(m_posGrid.gameObject,m_preOtherPlayer);
-			ArenaDataPlayer mobc = obj.GetComponent<ArenaDataPlayer>();
+			ArenaDataPlayer dataPlayer = obj.GetComponent<ArenaDataPlayer>();
 			m_listOtherPlayer.Add(obj);
 			string str = string.Empty;
 			str += onlineHighscore[i]+" ";
@@ -149,29 +149,29 @@ public class ArenaHistorDefend : MonoBehaviour
 
 			i++;
 			string weaponOrange = onlineHighscore[i];
-			mobc.LoadUI(lv,str,points,idicon);
-			mobc.ShowResultDefend(int.Parse(m_isdefense));
+			dataPlayer.LoadUI(lv,str,points,idicon);
+			dataPlayer.ShowResultDefend(int.Parse(m_isdefense));
 			if(int.Parse(m_isReenge) == 1)
 			{
-				mobc.LoadRevengeSuccess();
+				dataPlayer.LoadRevengeSuccess();
 			}
-			mobc.m_PlayerData.Atk = int.Parse(atk);
-			mobc.m_PlayerData.AtkSpeed = float.Parse(ATKspeed, System.Globalization.CultureInfo.InvariantCulture);
-			mobc.m_PlayerData.CritDamage = float.Parse(crit,System.Globalization.CultureInfo.InvariantCulture);
-			mobc.m_PlayerData.maxHp = int.Parse(HP);
-			mobc.m_PlayerData.name = str;
-			mobc.m_PlayerData.points = int.Parse(points);
-			mobc.m_PlayerData.def = int.Parse(def);
-			mobc.m_PlayerData.Evansion = float.Parse(Eva,System.Globalization.CultureInfo.InvariantCulture);
-			mobc.m_PlayerData.hit = float.Parse(hit,System.Globalization.CultureInfo.InvariantCulture);
-			mobc.m_PlayerData.lv = int.Parse(lv);
-			mobc.m_PlayerData.Idplayer = idplayer;
-			mobc.m_PlayerData.idIcon = int.Parse(idicon);
-			mobc.m_PlayerData.m_isRevenge = true;
-			mobc.m_PlayerData.idBattle = m_idbattle;
-			mobc.m_PlayerData.idlvWeapon = int.Parse(idlvWeapon);
-			mobc.m_PlayerData.idwings = int.Parse(idwings);
-			mobc.m_PlayerData.WeaponOrange = int.Parse(weaponOrange);
+			dataPlayer.m_PlayerData.Atk = int.Parse(atk);
+			dataPlayer.m_PlayerData.AtkSpeed = float.Parse(ATKspeed, System.Globalization.CultureInfo.InvariantCulture);
+			dataPlayer.m_PlayerData.CritDamage = float.Parse(crit,System.Globalization.CultureInfo.InvariantCulture);
+			dataPlayer.m_PlayerData.maxHp = int.Parse(HP);
+			dataPlayer.m_PlayerData.name = str;
+			dataPlayer.m_PlayerData.points = int.Parse(points);
+			dataPlayer.m_PlayerData.def = int.Parse(def);
+			dataPlayer.m_PlayerData.Evansion = float.Parse(Eva,System.Globalization.CultureInfo.InvariantCulture);
+			dataPlayer.m_PlayerData.hit = float.Parse(hit,System.Globalization.CultureInfo.InvariantCulture);
+			dataPlayer.m_PlayerData.lv = int.Parse(lv);
+			dataPlayer.m_PlayerData.Idplayer = idplayer;
+			dataPlayer.m_PlayerData.idIcon = int.Parse(idicon);
+			dataPlayer.m_PlayerData.m_isRevenge = true;
+			dataPlayer.m_PlayerData.idBattle = m_idbattle;
+			dataPlayer.m_PlayerData.idlvWeapon = int.Parse(idlvWeapon);
+			dataPlayer.m_PlayerData.idwings = int.Parse(idwings);
+			dataPlayer.m_PlayerData.WeaponOrange = int.Parse(weaponOrange);
 			atPosGird ++;
 		}
 		m_scroll.value = 0;

@@ -91,11 +91,11 @@ public class ArenaInfoUser : MonoBehaviour
 	}
 	string TransitionStr(float ValueStr)
 	{
-		string abc = string.Empty ;
+		string stringValue = string.Empty ;
 		ValueStr *=100;
-		abc+=ValueStr.ToString("f2");
-		abc +="%";
-		return abc;
+		stringValue+=ValueStr.ToString("f2");
+		stringValue +="%";
+		return stringValue;
 	}
 	void Update()
 	{

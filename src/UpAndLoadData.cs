@@ -207,13 +207,13 @@ public class UpAndLoadData : MonoBehaviour {
 			Destroy (g);
 		}
 		m_listtopkill.Clear ();
-		int bbb = 1;
+		int rank = 1;
 		for(int i =0 ;i< onlineHighscore.Length -1; i ++)
 		{
-			GameObject aaa1 = NGUITools.AddChild(m_grid.gameObject,m_playertopdata);
+			GameObject g = NGUITools.AddChild(m_grid.gameObject,m_playertopdata);
 			m_grid.Reposition ();
-			PlayerInfor bbb1 = aaa1.GetComponent<PlayerInfor>();
-			m_listtopkill.Add(aaa1);
+			PlayerInfor playerInfor = g.GetComponent<PlayerInfor>();
+			m_listtopkill.Add(g);
 			
 			{
 				string name = string.Empty;
@@ -226,9 +226,9 @@ public class UpAndLoadData : MonoBehaviour {
 				
 				string lv = onlineHighscore[i];
 				
-				bbb1.UpdateInfor(bbb.ToString() , name2 , atk , hp , lv);
+				playerInfor.UpdateInfor(rank.ToString() , name2 , atk , hp , lv);
 			}
-			bbb ++;
+			rank ++;
 		}
 
 
@@ -277,8 +277,8 @@ public class UpAndLoadData : MonoBehaviour {
 				i ++;
 				string name2 = name;
 				
-				int he = int.Parse(name2);
-				PlayerPrefs.SetInt ("PointsArena", he);
+				int points = int.Parse(name2);
+				PlayerPrefs.SetInt ("PointsArena", points);
 				Debug.Log (name);
 				m_point.text = name2;
 			}
