@@ -435,10 +435,10 @@ public class CharacterControl : MonoBehaviour
         }
         Vector3 newpos = AtCharacterPrefab.transform.position;
        
-        float fTimeCheck = 0;
+        float offset = 0;
         if (m_autocontroll)
         {
-            fTimeCheck = 0.5f;
+            offset = 0.5f;
         }
         
 
@@ -446,8 +446,8 @@ public class CharacterControl : MonoBehaviour
             newpos.x = MoveLeftUP.position.x;
         // In auto mode the right edge is pulled in by 0.5, so the auto walk never presses against
         // the boundary.
-        if (newpos.x >= MoveRightDown.x - fTimeCheck)
-            newpos.x = MoveRightDown.x - fTimeCheck;
+        if (newpos.x >= MoveRightDown.x - offset)
+            newpos.x = MoveRightDown.x - offset;
         if (newpos.y <= MoveRightDown.y)
             newpos.y = MoveRightDown.y;
         if (newpos.y >= MoveLeftUP.position.y)
@@ -657,20 +657,20 @@ public class CharacterControl : MonoBehaviour
                 continue;
             // Cooldown arrays are indexed by the skill enum value, not by the slot, so
             // SkillCoolingTime must have an entry for every skill the slots can hold.
-            int thirdSkillInt = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
-            if (atSkillCoolingTime[thirdSkillInt] > 0)
+            int skillIndex = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
+            if (atSkillCoolingTime[skillIndex] > 0)
             {
-                atSkillCoolingTime[thirdSkillInt] -= Time.deltaTime;
-                SkillCoolingShadeUI[i].fillAmount = atSkillCoolingTime[thirdSkillInt] / SkillCoolingTime[thirdSkillInt];
+                atSkillCoolingTime[skillIndex] -= Time.deltaTime;
+                SkillCoolingShadeUI[i].fillAmount = atSkillCoolingTime[skillIndex] / SkillCoolingTime[skillIndex];
             }
 
             AnimatorStateInfo CurrentAnimatorStateInfo = myCharacterAnim.GetCurrentAnimatorStateInfo(0);
             // The cooldown starts when the Animator enters the skill's state, not when the button
             // is pressed. Restarting only at zero or below stops the timer from resetting on every
             // frame the state lasts.
-            if (CurrentAnimatorStateInfo.IsName(((CharacterSkillEnum)thirdSkillInt).ToString()) && atSkillCoolingTime[thirdSkillInt] <= 0)
+            if (CurrentAnimatorStateInfo.IsName(((CharacterSkillEnum)skillIndex).ToString()) && atSkillCoolingTime[skillIndex] <= 0)
             {
-                atSkillCoolingTime[thirdSkillInt] = SkillCoolingTime[thirdSkillInt];
+                atSkillCoolingTime[skillIndex] = SkillCoolingTime[skillIndex];
             }
         }
         for (int i = 0; i < RevocerHPAndMPCoolingTime.Length; i++)
@@ -759,11 +759,11 @@ public class CharacterControl : MonoBehaviour
             return;
 
         // The same name is parsed twice. A stored name that is not a skill enum value throws here.
-        int thirdSkillInt = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
+        int skillIndex = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
         if (myC_property.IsLearnSkill((CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), (nskill))) && (myC_AttackControl.IsEnoughMPReleaseSkill(nskill)) &&
-            atSkillCoolingTime[thirdSkillInt] <= 0)
+            atSkillCoolingTime[skillIndex] <= 0)
         {
-            SkillAnim[thirdSkillInt] = true;
+            SkillAnim[skillIndex] = true;
         }
     }
 
@@ -773,11 +773,11 @@ public class CharacterControl : MonoBehaviour
         if (nskill == string.Empty)
             return;
 
-        int thirdSkillInt = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
+        int skillIndex = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
         if (myC_property.IsLearnSkill((CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), (nskill))) && (myC_AttackControl.IsEnoughMPReleaseSkill(nskill)) &&
-            atSkillCoolingTime[thirdSkillInt] <= 0)
+            atSkillCoolingTime[skillIndex] <= 0)
         {
-            SkillAnim[thirdSkillInt] = true;
+            SkillAnim[skillIndex] = true;
         }
     }
 
@@ -787,11 +787,11 @@ public class CharacterControl : MonoBehaviour
         if (nskill == string.Empty)
             return;
 
-        int thirdSkillInt = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
+        int skillIndex = (int)(CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), nskill);
         if (myC_property.IsLearnSkill((CharacterSkillEnum)Enum.Parse(typeof(CharacterSkillEnum), (nskill))) && (myC_AttackControl.IsEnoughMPReleaseSkill(nskill)) &&
-            atSkillCoolingTime[thirdSkillInt] <= 0)
+            atSkillCoolingTime[skillIndex] <= 0)
         {
-            SkillAnim[thirdSkillInt] = true;
+            SkillAnim[skillIndex] = true;
         }
     }
 
