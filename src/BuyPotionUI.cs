@@ -24,7 +24,7 @@ public class BuyPotionUI : MonoBehaviour {
 	public void BuyHPPotion()
 	{
 		//如果已有HPMP全满
-		if(myKnapsack.PropItem[0] >= HpMpMax)
+		if(myKnapsack.PropItem[(int)PropEnum.HPPotion] >= HpMpMax)
 		{
 			WarningWindow.ShowWindow("Warning", "The number of HP vials reaches its maximum!");
 			return;
@@ -45,7 +45,7 @@ public class BuyPotionUI : MonoBehaviour {
 	public void BuyMPPotion()
 	{
 		//如果已有HPMP全满
-		if(myKnapsack.PropItem[1] >= HpMpMax)
+		if(myKnapsack.PropItem[(int)PropEnum.MPPotion] >= HpMpMax)
 		{
 			WarningWindow.ShowWindow("Warning", "The number of MP vials reaches its maximum");
 			return;

@@ -476,7 +476,7 @@ public class EnemyAttackControl : MonoBehaviour
 			{
 				if(equiplevel>0)
 				{
-					IsGoodsAppear[0]=true;
+					IsGoodsAppear[(int)DropGoodsEnum.Equip]=true;
 				}
 			}
 			RandomResult = Random.Range(1,101);
@@ -485,7 +485,7 @@ public class EnemyAttackControl : MonoBehaviour
 			// A 25% chance for a boss to drop the ticket.
 			if(RandomResult>=1&&RandomResult<=judgelevel)
 			{
-				IsGoodsAppear [3] = true;
+				IsGoodsAppear[(int)DropGoodsEnum.Ticket] = true;
 			}
 		}
 		else if(this.transform.localScale.y==1)
@@ -504,16 +504,16 @@ public class EnemyAttackControl : MonoBehaviour
 			}
 			if(RandomResult>=1&&RandomResult<=6)
 			{
-				IsGoodsAppear[0]=true;
+				IsGoodsAppear[(int)DropGoodsEnum.Equip]=true;
 			}
 			RandomResult = Random.Range(1,35);
 			if(RandomResult>=1 && RandomResult<=3)
 			{
-				IsGoodsAppear[1]=true;
+				IsGoodsAppear[(int)DropGoodsEnum.HP]=true;
 			}
 			if(RandomResult>=4&&RandomResult<=5)
 			{
-				IsGoodsAppear[2]=true;
+				IsGoodsAppear[(int)DropGoodsEnum.MP]=true;
 			}
 		}
 		else if(this.transform.localScale.y>1)
@@ -534,18 +534,18 @@ public class EnemyAttackControl : MonoBehaviour
 			}
 			if(RandomResult>=1&&RandomResult<=9)
 			{
-				IsGoodsAppear[0]=true;
+				IsGoodsAppear[(int)DropGoodsEnum.Equip]=true;
 			}
 			RandomResult = Random.Range(1,16);
 			
 			if(RandomResult>=1 && RandomResult<=5)
 			{
-				IsGoodsAppear[1]=true;
+				IsGoodsAppear[(int)DropGoodsEnum.HP]=true;
 			}
 			// Value 5 satisfies both ranges, so it drops both potion types.
 			if(RandomResult>=5&&RandomResult<=8)
 			{
-				IsGoodsAppear[2]=true;
+				IsGoodsAppear[(int)DropGoodsEnum.MP]=true;
 			}
 		}
 
