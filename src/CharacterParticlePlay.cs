@@ -9,13 +9,12 @@ using UnityEngine;
 public class CharacterParticlePlay : MonoBehaviour {
 
 
-	public GameObject[] AttackParticleS;//蜀肴判迚ｹ謨・
-	private GameObject		  AtAttackParticle;//蜿門､門承迚ｹ謨・
+	public GameObject[] AttackParticleS;
+	private GameObject		  AtAttackParticle;
 
-	public GameObject[] SkillParticleS;//謚謇咲音謨・
+	public GameObject[] SkillParticleS;
 
 	public CharacterProperty myProperty;
-	//謾ｻ蜃ｻ讀剰｣・
 	Equip AtWeapon;
 	/// <summary>
 	/// Holds the last animation whose hit was already fired; each hit block runs only while this
@@ -23,8 +22,8 @@ public class CharacterParticlePlay : MonoBehaviour {
 	/// </summary>
 	private string AtAnimStr="Idle";
 
-	public  Animator myCharacterAnim;//隗剃ｽ謚謇鍋筏邯ｲ
-	private Animator myDamageCharacterAnim;//蜿鈴牡謚謇鍋筏邯ｲ
+	public  Animator myCharacterAnim;
+	private Animator myDamageCharacterAnim;
 
 	public Transform CharacterModelPosi;
 	private CharacterAttackControl myAttackControl;
