@@ -43,15 +43,15 @@ public class CharacterAutoReClothes : MonoBehaviour
 
 	public Transform m_skillPos;
 
-	public void ClothesHair (Mesh myHairMeshIndex, Texture myHairTextureIndex, int Hairindex)
+	public void ClothesHair (Mesh myHairMesh, Texture myHairTexture, int Hairindex)
 	{
 		// Hairindex must be in the range 0..4, the size of ClothesModelS; a false entry keeps the
 		// current hair.
 		if (IsClothes && ClothesModelS [Hairindex]) {
-			HairModel.sharedMesh = myHairMeshIndex;
+			HairModel.sharedMesh = myHairMesh;
 			// The materials property gives per-renderer copies, so the shared material is not
 			// changed.
-			HairModel.materials [0].mainTexture = myHairTextureIndex;
+			HairModel.materials [0].mainTexture = myHairTexture;
 		}
 	}
 }
